@@ -1577,7 +1577,7 @@ public class EventController : MonoBehaviour {
         if (stringForReplay == "FinishMenu") {
             FromWhichMenuToSelectLevel = stringForReplay;
             UpdateLives();
-            GameOverMenu.SetActive(false);
+            FinishMenu.SetActive(false);
         } else if (stringForReplay == "PauseMenu") {
             FromWhichMenuToSelectLevel = stringForReplay;
             continuation = true;

@@ -22,11 +22,26 @@ public class Game
     public void Launch()
     {
         scene = TringleScene.Load(prefs);
+        UnityEngine.Random.InitState(7);
         Host.Advance(3);
     }
 
     public EventController ec { get { return scene.eCtrl; } }
     public PlayerScript player { get { return scene.player; } }
+
+    // The robot hops in a direction; it takes 26 frames a hop at the first speed.
+    public void Move(string direction, int hops = 1)
+    {
+        player.ButtonInput(direction);
+        for (int i = 0; i < hops * 26; i++) Host.Frame();
+    }
+
+    // The path that colours every top of the pyramid once, from the top cube.
+    public void ColourAllTops()
+    {
+        Move("down", 6); Move("up"); Move("right"); Move("up", 5); Move("right"); Move("down", 4); Move("up"); Move("right");
+        Move("up", 3); Move("right"); Move("down", 2); Move("up"); Move("right"); Move("up"); Move("right");
+    }
 
     public bool Open(string name) { return scene.Get(name).activeInHierarchy; }
     public string Label(string name) { return scene.Get(name).GetComponent<Text>().text; }

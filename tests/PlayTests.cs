@@ -1,0 +1,211 @@
+using System.Collections.Generic;
+using System.Reflection;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests
+{
+    // Level 1 to 6 with the enemies held back (their delays follow enemyFreqMultiplier), or as the level has them.
+    static Game AtLevel(int level, bool enemiesLate = true)
+    {
+        Game game = new Game();
+        PlayerPrefs.SetInt("level", level);
+        if (enemiesLate) PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
+        game.Launch();
+        game.ec.UIPlayButton();
+        Host.Frame();
+        return game;
+    }
+
+    static Material TopOf(Game game, int a, int b)
+    {
+        return game.scene.cubeAt[a, b].transform.GetChild(0).GetComponent<Renderer>().material;
+    }
+
+    [Fact]
+    public void PlayStartsTheSavedLevelWithItsPlatformsAndEnemies()
+    {
+        Game game = AtLevel(4, false);
+        Assert.True(game.Open("GameMenu"));
+        Assert.True(game.Open("LevelLabelObject"));
+        Assert.Equal("Level 4", game.Label("LevelNameGameMenu"));
+        Assert.Equal("83", game.Label("CubesLeftLabel"));
+        Host.Advance(2.6f);
+        Assert.Equal(new Vector3(15, 3.5f, 7.75f), game.scene.Get("Left_button_platform").transform.position);
+        Assert.Equal(new Vector3(19.75f, 3.5f, 3), game.scene.Get("Right_button_platform").transform.position);
+        Assert.Equal(new Vector3(14, 2.5f, 7.75f), game.scene.Get("LeftLiftPlatform3").transform.position);
+        Assert.Equal(new Vector3(19.75f, 1.5f, 1), game.scene.Get("RightLiftPlatform4").transform.position);
+        Assert.False(game.scene.Get("LeftLiftPlatform1").activeSelf);
+        Assert.True(game.scene.Get("SeekingEnemy").activeSelf);
+        Host.Advance(1.5f);
+        Assert.True(game.scene.Get("EnemyType1").activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheRobotHopsOnInItsDirectionAndStaysOnThePyramid()
+    {
+        Game game = new Game();
+        game.ec.UIPlayButton();
+        Host.Advance(2.5f);
+        Host.Swipe(200, -200);
+        for (int i = 0; i < 27; i++) Host.Frame();
+        Assert.Equal(TringleScene.Centre(0, 1) + Vector3.up, game.player.transform.position);
+        foreach (string part in new[] { "Head", "RightHand", "LeftHand", "RightLeg", "LeftLeg" })
+            Assert.NotEqual(Vector3.zero, game.scene.Get(part).transform.localEulerAngles);
+        game.Move("up");
+        Assert.Equal(TringleScene.Centre(0, 1) + Vector3.up, game.player.transform.position);
+        game.Move("down");
+        Assert.True(game.scene.Get("downArrowOn").activeSelf);
+        Assert.False(game.scene.Get("rightArrowOn").activeSelf);
+        Assert.Equal(TringleScene.Centre(1, 1) + Vector3.up, game.player.transform.position);
+        game.Move("down", 6);
+        Assert.Equal(TringleScene.Centre(5, 1) + Vector3.up, game.player.transform.position);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void LandingColoursTheTopsWithScoreAndComboUntilAColouredOneBreaksIt()
+    {
+        Game game = AtLevel(1);
+        Assert.Equal("27", game.Label("CubesLeftLabel"));
+        Host.Advance(3);
+        game.Move("down", 3);
+        Assert.Equal("24", game.Label("CubesLeftLabel"));
+        Assert.Equal("x4", game.ec.combotext.text);
+        Assert.Equal("4", game.Label("playerScoreLabel"));
+        Assert.Same(game.ec.Change_color, TopOf(game, 3, 0));
+        Assert.Same(game.ec.top, TopOf(game, 4, 0));
+        Assert.Same(game.ec.left_side, game.scene.cubeAt[3, 0].transform.GetChild(1).GetComponent<Renderer>().material);
+        game.Move("up");
+        Assert.Equal("24", game.Label("CubesLeftLabel"));
+        Assert.False(game.ec.combotextobject.activeSelf);
+        Assert.Equal("", game.ec.combotext.text);
+    }
+
+    [Fact]
+    public void HarderLevelsTakeTwoLandingsAndTheHardestTurnsBackOnTheThird()
+    {
+        // Difficulty 2 at level 3, difficulty 3 at level 6: cube 1 is landed on at the start, then three more times.
+        foreach (int level in new[] { 3, 6 }) {
+            Game game = AtLevel(level, false);
+            Assert.Equal("28", game.Label("CubesLeftLabel"));
+            game.Move("down");
+            Assert.Same(game.ec.Change_color, TopOf(game, 1, 0));
+            game.Move("up");
+            Assert.Same(game.ec.Change_color2, TopOf(game, 0, 0));
+            Assert.Equal("27", game.Label("CubesLeftLabel"));
+            game.Move("down");
+            game.Move("up");
+            Assert.Same(level == 3 ? game.ec.Change_color2 : game.ec.Change_color, TopOf(game, 0, 0));
+            Assert.Equal(level == 3 ? "26" : "27", game.Label("CubesLeftLabel"));
+        }
+    }
+
+    [Fact]
+    public void TheLastCubeStartsTheNextLevel()
+    {
+        Game game = AtLevel(1);
+        game.ColourAllTops();
+        Host.Advance(1.5f);
+        Assert.Equal(2, game.ec.level);
+        Assert.Equal("Level 2", game.Label("LevelNameGameMenu"));
+        Assert.True(game.ec.GameIsOn);
+        Assert.True(game.scene.Get("Right_button_platform").activeSelf);
+        Assert.True(game.Open("BewareSeekingPopupMenu"));
+        Assert.Empty(Host.Errors);
+    }
+
+    // Level 6 with one cube left to colour; it takes two landings at this difficulty.
+    static Game CompleteTheGame()
+    {
+        Game game = AtLevel(6, false);
+        typeof(EventController).GetField("cubes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game.ec, (ObscuredInt)1);
+        game.Move("down");
+        game.Move("up");
+        Host.Frame();
+        return game;
+    }
+
+    [Fact]
+    public void FinishingLevelSixRaisesTheMultiplierAndOpensTheFinishMenu()
+    {
+        Game game = CompleteTheGame();
+        Assert.True(game.Open("FinishMenu"));
+        Assert.Equal("0", game.ec.FinishMenuCrysAddedLabel.text);
+        Assert.Equal("x2", game.Label("MainMenuScore"));
+        Assert.Equal("x2", game.Label("FinishScore"));
+        Assert.Equal(2, PlayerPrefs.GetInt("scoreMultiplier"));
+        Assert.Equal(1.025f, PlayerPrefs.GetFloat("enemyMultiplier"), 3);
+        Assert.Equal(3, PlayerPrefs.GetInt("enemyFreqMultiplier"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void FinishMenuButtonsGoOnToALevelOrBackToTheMainMenu()
+    {
+        Game game = CompleteTheGame();
+        game.ec.UIFinishNextLevel();
+        Host.Advance(1.5f);
+        Assert.Equal(2, game.ec.level);
+        Assert.False(game.Open("FinishMenu"));
+
+        game = CompleteTheGame();
+        game.ec.UIFinishRestartButton();
+        Host.Advance(1.5f);
+        Assert.Equal(1, game.ec.level);
+        Assert.Equal("0", game.Label("playerScoreLabel"));
+        Assert.True(game.ec.GameIsOn);
+
+        game = CompleteTheGame();
+        game.ec.UIReplayFinishButton("FinishMenu");
+        Host.Advance(1.5f);
+        Assert.Equal(1, game.ec.level);
+        Assert.False(game.Open("FinishMenu"));
+        Assert.True(game.ec.GameIsOn);
+
+        game = CompleteTheGame();
+        game.ec.UIBacktoMainMenu("FinishMenu");
+        Host.Advance(1.5f);
+        Assert.True(game.Open("MainMenu"));
+        Assert.False(game.Open("FinishMenu"));
+        Assert.False(game.ec.GameIsOn);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheTutorialTextsFollowTheCubesLeftUntilTheRewardAndLevelOne()
+    {
+        Game game = new Game();
+        game.ec.UIPlayButton();
+        Host.Advance(2.5f);
+        List<string> texts = new List<string>();
+        bool enemyAt15 = false, liftsAt10 = false;
+        PlayerScript.MoveDownEvent note = () => {
+            if (texts.Count == 0 || texts[texts.Count - 1] != game.ec.tutorialSubHeader.text) texts.Add(game.ec.tutorialSubHeader.text);
+            enemyAt15 |= game.Label("CubesLeftLabel") == "15" && game.scene.Get("EnemyType1").activeSelf;
+            liftsAt10 |= game.Label("CubesLeftLabel") == "10" && game.scene.Get("LeftLiftPlatform4").activeSelf;
+        };
+        PlayerScript.MoveD += note;
+        PlayerScript.MoveR += () => note();
+        PlayerScript.MoveUp += () => note();
+        game.ColourAllTops();
+        Localiz text = game.ec.localiz;
+        Assert.Equal(new[] { text.TutorialText2, text.TutorialText6, text.TutorialText1, text.TutorialText4, text.TutorialText8 }, texts);
+        Assert.True(enemyAt15);
+        Assert.True(liftsAt10);
+        Assert.Equal(text.TutorialText9, game.ec.tutorialSubHeader.text);
+        Assert.True(game.Open("tutorialFinishButton"));
+
+        game.ec.UITutorialFinish();
+        Assert.True(game.Open("RewardTutorialPopUpMenu"));
+        game.ec.UIRewardTutorialPopUpMenu();
+        Host.Advance(1.5f);
+        Assert.Equal("50", game.Label("CrysMenuCrysLabel"));
+        Assert.Equal(1, game.ec.level);
+        Assert.Equal(1, PlayerPrefs.GetInt("level"));
+        Assert.True(game.ec.GameIsOn);
+        Assert.Empty(Host.Errors);
+    }
+}
