@@ -125,6 +125,8 @@ public static class Program
                 ec.ContinueBlock.activeSelf ? ", continue offered" : ""));
         if (ec.FinishMenu.activeSelf) screen.AppendLine("Finish: crystals won " + ec.FinishMenuCrysAddedLabel.text);
         screen.AppendLine("Robot " + Place(scene.player.transform.position));
+        if (ec.bonusstoptimeenabled) screen.AppendLine("Enemies frozen");
+        if (ec.ExtraCrysLabelObject.activeSelf) screen.AppendLine("Extra crystals " + ec.ExtraCrysText.text);
         foreach (string name in movers.Where(m => scene.Get(m).activeSelf))
             screen.AppendLine(name + " " + Place(scene.Get(name).transform.position));
         screen.Append(Pyramid());
@@ -136,12 +138,15 @@ public static class Program
         return value + " " + (maxLabel.activeSelf ? "(max)" : "(next " + price.text + ")");
     }
 
-    // On which cube's top a position is, if any.
+    // On which cube's top or side a position is, if any.
     static string Place(Vector3 p)
     {
-        for (int a = 0; a <= 6; a++)
-            for (int b = 0; a + b <= 6; b++)
-                if (p == TringleScene.Centre(a, b) + Vector3.up) return string.Format("on cube ({0},{1}) {2}", a, b, p);
+        string[] places = { "on cube", "on the left side of cube", "on the right side of cube" };
+        Vector3[] offsets = { Vector3.up, new Vector3(-1, 0, 0), new Vector3(0, 0, -1) };
+        for (int i = 0; i < 3; i++)
+            for (int a = 0; a <= 6; a++)
+                for (int b = 0; a + b <= 6; b++)
+                    if (p == TringleScene.Centre(a, b) + offsets[i]) return string.Format("{0} ({1},{2}) {3}", places[i], a, b, p);
         return "at " + p;
     }
 

@@ -303,6 +303,7 @@ public class TringleScene
         Sounds(bonus, 1);
         Capsule(bonus);
         eCtrl.Bonus = bonus;
+        eCtrl.BonusDisabled = false;
         eCtrl.Bonusscrpt = Add<BonusScript>(bonus);
         eCtrl.Bonusscrpt.EContrl = eCtrl;
         eCtrl.Bonusscrpt.myStartPositionX = 18;

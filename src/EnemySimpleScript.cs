@@ -608,7 +608,7 @@ public class EnemySimpleScript : MonoBehaviour
 
 		private void CheckPositionBeforeDisable ()
 		{
-				if (transform.position == new Vector3 (myStartPositionX, myStartPositionY, myStartPositionZ) && gameObject.activeSelf) {
+				if (transform.position == new Vector3 (myStartPositionX, myStartPositionY, myStartPositionZ)) {
 						gameObject.SetActive (false);
 				} else {
 						transform.position = new Vector3 (myStartPositionX, myStartPositionY, myStartPositionZ);

@@ -776,7 +776,7 @@ public class EventController : MonoBehaviour {
         path2.SetActive(false);
         path1sprite.SetActive(false);
         GameMenu.SetActive(false);
-        CancelInvoke("LaunchSimpleEnemies");
+        CancelInvoke("LaunchSimpleEnemiesFunction");
         CancelInvoke("LaunchSeekingEnemyFunction");
         CancelInvoke("LaunchBonusFunction");
         CancelInvoke("LaunchExtraCrysFunction");

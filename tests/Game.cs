@@ -26,6 +26,23 @@ public class Game
         Host.Advance(3);
     }
 
+    // The saved level, with the enemies held back (their delays follow enemyFreqMultiplier) or as the level has them.
+    public static Game AtLevel(int level, bool enemiesLate = true)
+    {
+        Game game = new Game();
+        PlayerPrefs.SetInt("level", level);
+        if (enemiesLate) PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
+        game.Launch();
+        game.Play();
+        return game;
+    }
+
+    public void Play()
+    {
+        ec.UIPlayButton();
+        Host.Frame();
+    }
+
     public EventController ec { get { return scene.eCtrl; } }
     public PlayerScript player { get { return scene.player; } }
 
@@ -43,6 +60,7 @@ public class Game
         Move("up", 3); Move("right"); Move("down", 2); Move("up"); Move("right"); Move("up"); Move("right");
     }
 
+    public GameObject Get(string name) { return scene.Get(name); }
     public bool Open(string name) { return scene.Get(name).activeInHierarchy; }
     public string Label(string name) { return scene.Get(name).GetComponent<Text>().text; }
 }

@@ -6,18 +6,6 @@ using Xunit;
 
 public class PlayTests
 {
-    // Level 1 to 6 with the enemies held back (their delays follow enemyFreqMultiplier), or as the level has them.
-    static Game AtLevel(int level, bool enemiesLate = true)
-    {
-        Game game = new Game();
-        PlayerPrefs.SetInt("level", level);
-        if (enemiesLate) PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
-        game.Launch();
-        game.ec.UIPlayButton();
-        Host.Frame();
-        return game;
-    }
-
     static Material TopOf(Game game, int a, int b)
     {
         return game.scene.cubeAt[a, b].transform.GetChild(0).GetComponent<Renderer>().material;
@@ -26,20 +14,20 @@ public class PlayTests
     [Fact]
     public void PlayStartsTheSavedLevelWithItsPlatformsAndEnemies()
     {
-        Game game = AtLevel(4, false);
+        Game game = Game.AtLevel(4, false);
         Assert.True(game.Open("GameMenu"));
         Assert.True(game.Open("LevelLabelObject"));
         Assert.Equal("Level 4", game.Label("LevelNameGameMenu"));
         Assert.Equal("83", game.Label("CubesLeftLabel"));
         Host.Advance(2.6f);
-        Assert.Equal(new Vector3(15, 3.5f, 7.75f), game.scene.Get("Left_button_platform").transform.position);
-        Assert.Equal(new Vector3(19.75f, 3.5f, 3), game.scene.Get("Right_button_platform").transform.position);
-        Assert.Equal(new Vector3(14, 2.5f, 7.75f), game.scene.Get("LeftLiftPlatform3").transform.position);
-        Assert.Equal(new Vector3(19.75f, 1.5f, 1), game.scene.Get("RightLiftPlatform4").transform.position);
-        Assert.False(game.scene.Get("LeftLiftPlatform1").activeSelf);
-        Assert.True(game.scene.Get("SeekingEnemy").activeSelf);
+        Assert.Equal(new Vector3(15, 3.5f, 7.75f), game.Get("Left_button_platform").transform.position);
+        Assert.Equal(new Vector3(19.75f, 3.5f, 3), game.Get("Right_button_platform").transform.position);
+        Assert.Equal(new Vector3(14, 2.5f, 7.75f), game.Get("LeftLiftPlatform3").transform.position);
+        Assert.Equal(new Vector3(19.75f, 1.5f, 1), game.Get("RightLiftPlatform4").transform.position);
+        Assert.False(game.Get("LeftLiftPlatform1").activeSelf);
+        Assert.True(game.Get("SeekingEnemy").activeSelf);
         Host.Advance(1.5f);
-        Assert.True(game.scene.Get("EnemyType1").activeSelf);
+        Assert.True(game.Get("EnemyType1").activeSelf);
         Assert.Empty(Host.Errors);
     }
 
@@ -53,12 +41,12 @@ public class PlayTests
         for (int i = 0; i < 27; i++) Host.Frame();
         Assert.Equal(TringleScene.Centre(0, 1) + Vector3.up, game.player.transform.position);
         foreach (string part in new[] { "Head", "RightHand", "LeftHand", "RightLeg", "LeftLeg" })
-            Assert.NotEqual(Vector3.zero, game.scene.Get(part).transform.localEulerAngles);
+            Assert.NotEqual(Vector3.zero, game.Get(part).transform.localEulerAngles);
         game.Move("up");
         Assert.Equal(TringleScene.Centre(0, 1) + Vector3.up, game.player.transform.position);
         game.Move("down");
-        Assert.True(game.scene.Get("downArrowOn").activeSelf);
-        Assert.False(game.scene.Get("rightArrowOn").activeSelf);
+        Assert.True(game.Get("downArrowOn").activeSelf);
+        Assert.False(game.Get("rightArrowOn").activeSelf);
         Assert.Equal(TringleScene.Centre(1, 1) + Vector3.up, game.player.transform.position);
         game.Move("down", 6);
         Assert.Equal(TringleScene.Centre(5, 1) + Vector3.up, game.player.transform.position);
@@ -68,7 +56,7 @@ public class PlayTests
     [Fact]
     public void LandingColoursTheTopsWithScoreAndComboUntilAColouredOneBreaksIt()
     {
-        Game game = AtLevel(1);
+        Game game = Game.AtLevel(1);
         Assert.Equal("27", game.Label("CubesLeftLabel"));
         Host.Advance(3);
         game.Move("down", 3);
@@ -89,7 +77,7 @@ public class PlayTests
     {
         // Difficulty 2 at level 3, difficulty 3 at level 6: cube 1 is landed on at the start, then three more times.
         foreach (int level in new[] { 3, 6 }) {
-            Game game = AtLevel(level, false);
+            Game game = Game.AtLevel(level, false);
             Assert.Equal("28", game.Label("CubesLeftLabel"));
             game.Move("down");
             Assert.Same(game.ec.Change_color, TopOf(game, 1, 0));
@@ -106,13 +94,13 @@ public class PlayTests
     [Fact]
     public void TheLastCubeStartsTheNextLevel()
     {
-        Game game = AtLevel(1);
+        Game game = Game.AtLevel(1);
         game.ColourAllTops();
         Host.Advance(1.5f);
         Assert.Equal(2, game.ec.level);
         Assert.Equal("Level 2", game.Label("LevelNameGameMenu"));
         Assert.True(game.ec.GameIsOn);
-        Assert.True(game.scene.Get("Right_button_platform").activeSelf);
+        Assert.True(game.Get("Right_button_platform").activeSelf);
         Assert.True(game.Open("BewareSeekingPopupMenu"));
         Assert.Empty(Host.Errors);
     }
@@ -120,7 +108,7 @@ public class PlayTests
     // Level 6 with one cube left to colour; it takes two landings at this difficulty.
     static Game CompleteTheGame()
     {
-        Game game = AtLevel(6, false);
+        Game game = Game.AtLevel(6, false);
         typeof(EventController).GetField("cubes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game.ec, (ObscuredInt)1);
         game.Move("down");
         game.Move("up");
@@ -184,8 +172,8 @@ public class PlayTests
         bool enemyAt15 = false, liftsAt10 = false;
         PlayerScript.MoveDownEvent note = () => {
             if (texts.Count == 0 || texts[texts.Count - 1] != game.ec.tutorialSubHeader.text) texts.Add(game.ec.tutorialSubHeader.text);
-            enemyAt15 |= game.Label("CubesLeftLabel") == "15" && game.scene.Get("EnemyType1").activeSelf;
-            liftsAt10 |= game.Label("CubesLeftLabel") == "10" && game.scene.Get("LeftLiftPlatform4").activeSelf;
+            enemyAt15 |= game.Label("CubesLeftLabel") == "15" && game.Get("EnemyType1").activeSelf;
+            liftsAt10 |= game.Label("CubesLeftLabel") == "10" && game.Get("LeftLiftPlatform4").activeSelf;
         };
         PlayerScript.MoveD += note;
         PlayerScript.MoveR += () => note();

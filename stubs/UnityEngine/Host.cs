@@ -28,7 +28,7 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         static readonly Queue<Touch[]> touchFrames = new Queue<Touch[]>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static bool loaded;
+        static bool loaded, endOfFrame;
 
         // Clears what the stand-ins hold between two scenes (the tests load one scene each).
         internal static event Action Resetting;
@@ -112,7 +112,8 @@ namespace UnityEngine
             }
             if (!more) { c.done = true; return; }
             c.waitingFor = c.routine.Current;
-            c.yieldFrame = frameCount;
+            // WaitForEndOfFrame waits for the end of this frame, or of the next one once this one has ended.
+            c.yieldFrame = endOfFrame && c.waitingFor is WaitForEndOfFrame ? frameCount + 1 : frameCount;
             if (c.waitingFor is WaitForSeconds)
                 c.resumeTime = Time.time + ((WaitForSeconds)c.waitingFor).seconds;
         }
@@ -123,10 +124,11 @@ namespace UnityEngine
             if (w is WaitForSeconds) return Time.time >= c.resumeTime - 1e-4f;
             if (w is Coroutine) return ((Coroutine)w).done;
             if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
+            if (w is WaitForEndOfFrame) return endOfFrame && frameCount >= c.yieldFrame;
             return frameCount > c.yieldFrame;
         }
 
-        // One frame: Start, physics triggers, Update, due invokes, then the coroutines that may go on.
+        // One frame: Start, physics triggers, Update, due invokes, the coroutines that may go on, then the end of the frame.
         public static void Frame()
         {
             frameCount++;
@@ -146,6 +148,10 @@ namespace UnityEngine
 
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && Ready(c)) Step(c);
+            endOfFrame = true;
+            foreach (Coroutine c in coroutines.ToArray())
+                if (!c.done && c.waitingFor is WaitForEndOfFrame && Ready(c)) Step(c);
+            endOfFrame = false;
             coroutines.RemoveAll(c => c.done);
         }
 

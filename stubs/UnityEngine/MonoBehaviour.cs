@@ -67,6 +67,11 @@ namespace UnityEngine
             Host.invokes.RemoveAll(i => i.target == this && i.method == methodName);
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return Host.invokes.Exists(i => i.target == this && i.method == methodName);
+        }
+
         public static void print(object message) { Debug.Log(message); }
     }
 }

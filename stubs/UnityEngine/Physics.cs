@@ -67,19 +67,18 @@ namespace UnityEngine
                         && min[i].z < max[j].z && max[i].z > min[j].z)
                         now.Add((live[i], live[j]));
             foreach ((Collider a, Collider b) in now)
-                if (!before.Contains((a, b))) Message("OnTriggerEnter", a, b);
+                if (!before.Contains((a, b)) && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) Message("OnTriggerEnter", a, b);
             foreach ((Collider a, Collider b) in before)
                 if (!now.Contains((a, b)) && a.Live && b.Live) Message("OnTriggerExit", a, b);
         }
 
+        // A contact found in the step reaches both objects while they are active, even if a collider is turned off meanwhile.
         static void Message(string message, Collider a, Collider b)
         {
-            if (!a.Live || !b.Live) return;
             foreach (MonoBehaviour m in a.GetComponents<MonoBehaviour>())
-                if (m.live) Host.Send(m, message, b);
-            if (!a.Live || !b.Live) return;
+                if (m.live && b.gameObject.activeInHierarchy) Host.Send(m, message, b);
             foreach (MonoBehaviour m in b.GetComponents<MonoBehaviour>())
-                if (m.live) Host.Send(m, message, a);
+                if (m.live && a.gameObject.activeInHierarchy) Host.Send(m, message, a);
         }
     }
 }
