@@ -42,7 +42,7 @@ public static class Program
             }
             Show();
         }
-        Application.Quit();
+        if (!Host.quitting) Application.Quit();
     }
 
     static bool Run(string[] words)

@@ -2829,9 +2829,9 @@ public class EventController : MonoBehaviour {
         fromWhichFunction = fromWhich;
 
         stetialads++;
-        stetialAdsStarted = true;
         stetialNextWindow = fromWhich;
         if (stetialads % 3 == 0 && stetialads != 0 && noads == 0) {
+            stetialAdsStarted = true;
             stetialAdsCounter = stetialAdsCounter + 1;
             if (!stetialadsChanges) {
                 if (Appodeal.isLoaded(Appodeal.INTERSTITIAL)) {

@@ -82,22 +82,10 @@ public class EnemyTests
         Assert.False(game.ec.IsInvoking("LaunchSimpleEnemiesFunction"));
     }
 
-    // Level 4: the seeking enemy comes at 2 s, the simple ones are held back.
-    static Game SeekingLevel(int maxLives)
-    {
-        Game game = new Game();
-        PlayerPrefs.SetInt("level", 4);
-        PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
-        PlayerPrefs.SetInt("MaxLives", maxLives);
-        game.Launch();
-        game.Play();
-        return game;
-    }
-
     [Fact]
     public void TheSeekingEnemyChasesTheRobotAndComesBackAfterItFalls()
     {
-        Game game = SeekingLevel(3);
+        Game game = Game.SeekingLevel(3);
         GameObject seeking = game.Get("SeekingEnemy");
         while (seeking.transform.position != TopOf(3, 3)) Host.Frame();
         float distance = (seeking.transform.position - game.player.transform.position).magnitude;
@@ -135,7 +123,7 @@ public class EnemyTests
     [Fact]
     public void LosingTheLastLifeOpensGameOver()
     {
-        Game game = SeekingLevel(2);
+        Game game = Game.SeekingLevel(2);
         while (game.ec.lives == 2 && Time.time < 30) Host.Frame();
         Assert.Equal(1, (int)game.ec.lives);
         Assert.Equal(TopOf(0, 0), game.player.transform.position);
@@ -158,7 +146,7 @@ public class EnemyTests
     [Fact]
     public void TheExtraLifeSentAfterALostLifeGivesOneBack()
     {
-        Game game = SeekingLevel(2);
+        Game game = Game.SeekingLevel(2);
         while (game.ec.lives == 2 && Time.time < 30) Host.Frame();
         Host.Advance(2.5f);
         Vector3 life = game.Get("ExtraLife").transform.position;

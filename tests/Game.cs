@@ -37,6 +37,26 @@ public class Game
         return game;
     }
 
+    // Level 4: the seeking enemy comes at 2 s and catches the robot standing at the top; the simple ones are held back.
+    public static Game SeekingLevel(int maxLives)
+    {
+        Game game = new Game();
+        PlayerPrefs.SetInt("level", 4);
+        PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
+        PlayerPrefs.SetInt("MaxLives", maxLives);
+        game.Launch();
+        game.Play();
+        return game;
+    }
+
+    // Caught with the last life: the Game Over menu.
+    public static Game AtGameOver()
+    {
+        Game game = SeekingLevel(1);
+        while (!game.Open("GameOverMenu") && Time.time < 30) Host.Frame();
+        return game;
+    }
+
     public void Play()
     {
         ec.UIPlayButton();
