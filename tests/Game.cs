@@ -1,6 +1,8 @@
 // The game as the tests play it: the scene that example/ builds, loaded with PlayerPrefs in a fresh folder.
 using System;
 using System.IO;
+using System.Reflection;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -55,6 +57,31 @@ public class Game
         Game game = SeekingLevel(1);
         while (!game.Open("GameOverMenu") && Time.time < 30) Host.Frame();
         return game;
+    }
+
+    // Level 6 with one cube left to colour; it takes two landings at this difficulty.
+    public static Game CompleteTheGame()
+    {
+        Game game = AtLevel(6, false);
+        typeof(EventController).GetField("cubes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game.ec, (ObscuredInt)1);
+        game.Move("down");
+        game.Move("up");
+        Host.Frame();
+        return game;
+    }
+
+    // What the game and the stand-ins print while it acts.
+    public static string Printed(Action act)
+    {
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try {
+            act();
+        } finally {
+            Console.SetOut(console);
+        }
+        return printed.ToString();
     }
 
     public void Play()

@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
@@ -42,32 +39,26 @@ public class MenuTests
     [Fact]
     public void EveryThirdReplayOrReturnShowsAnInterstitialAppodealAndChartboostInTurn()
     {
-        TextWriter console = Console.Out;
-        try {
-            Game game = Game.AtGameOver();
-            for (int call = 1; call <= 7; call++) {
-                StringWriter shown = new StringWriter();
-                Console.SetOut(shown);
+        Game game = Game.AtGameOver();
+        for (int call = 1; call <= 7; call++) {
+            string shown = Game.Printed(() => {
                 game.ec.ShowStetial(call % 2 == 1 ? "UIBacktoMainMenu" : "UIReplayFinishButton");
                 Host.Advance(1.5f);
-                Console.SetOut(console);
-                Assert.Equal(call == 3, shown.ToString().Contains("Appodeal: interstitial shown"));
-                Assert.Equal(call == 6, shown.ToString().Contains("Chartboost: interstitial shown"));
-                if (call % 2 == 1) Assert.True(game.Open("MainMenu"));
-                else Assert.True(game.ec.GameIsOn && game.ec.level == 1);
-                Assert.Equal(1, Time.timeScale);
-            }
-            // The seventh went straight back to the main menu: the app's next pause is only a pause.
-            game.Play();
-            Host.Advance(1);
-            Host.SendApplicationPause(true);
-            Host.SendApplicationPause(false);
-            Assert.False(game.Open("MainMenu"));
-            Assert.True(game.Open("PauseMenu"));
-            Assert.Empty(Host.Errors);
-        } finally {
-            Console.SetOut(console);
+            });
+            Assert.Equal(call == 3, shown.Contains("Appodeal: interstitial shown"));
+            Assert.Equal(call == 6, shown.Contains("Chartboost: interstitial shown"));
+            if (call % 2 == 1) Assert.True(game.Open("MainMenu"));
+            else Assert.True(game.ec.GameIsOn && game.ec.level == 1);
+            Assert.Equal(1, Time.timeScale);
         }
+        // The seventh went straight back to the main menu: the app's next pause is only a pause.
+        game.Play();
+        Host.Advance(1);
+        Host.SendApplicationPause(true);
+        Host.SendApplicationPause(false);
+        Assert.False(game.Open("MainMenu"));
+        Assert.True(game.Open("PauseMenu"));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -208,6 +199,7 @@ public class MenuTests
         Game game = new Game();
         GameBillingManager billing = game.Get("GameBillingManager").GetComponent<GameBillingManager>();
         AndroidInAppPurchaseManager.AnswerPaid(true);
+        float revenue = GameBillingManager.revenue;
         game.ec.UIOpenPremiumStore("MainMenu");
         billing.Purchase("buycrys1000");
         Host.Frame();
@@ -217,7 +209,7 @@ public class MenuTests
         Assert.False(game.Get("noadsbutton").activeSelf);
         Assert.True(game.Get("premShopMainMenuButton").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("NoAds"));
-        Assert.Equal(2.99f + 1.99f, GameBillingManager.revenue, 3);
+        Assert.Equal(revenue + 2.99f + 1.99f, GameBillingManager.revenue, 3);
         Assert.Empty(Host.Errors);
     }
 

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
@@ -105,21 +103,10 @@ public class PlayTests
         Assert.Empty(Host.Errors);
     }
 
-    // Level 6 with one cube left to colour; it takes two landings at this difficulty.
-    static Game CompleteTheGame()
-    {
-        Game game = Game.AtLevel(6, false);
-        typeof(EventController).GetField("cubes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game.ec, (ObscuredInt)1);
-        game.Move("down");
-        game.Move("up");
-        Host.Frame();
-        return game;
-    }
-
     [Fact]
     public void FinishingLevelSixRaisesTheMultiplierAndOpensTheFinishMenu()
     {
-        Game game = CompleteTheGame();
+        Game game = Game.CompleteTheGame();
         Assert.True(game.Open("FinishMenu"));
         Assert.Equal("0", game.ec.FinishMenuCrysAddedLabel.text);
         Assert.Equal("x2", game.Label("MainMenuScore"));
@@ -133,27 +120,27 @@ public class PlayTests
     [Fact]
     public void FinishMenuButtonsGoOnToALevelOrBackToTheMainMenu()
     {
-        Game game = CompleteTheGame();
+        Game game = Game.CompleteTheGame();
         game.ec.UIFinishNextLevel();
         Host.Advance(1.5f);
         Assert.Equal(2, game.ec.level);
         Assert.False(game.Open("FinishMenu"));
 
-        game = CompleteTheGame();
+        game = Game.CompleteTheGame();
         game.ec.UIFinishRestartButton();
         Host.Advance(1.5f);
         Assert.Equal(1, game.ec.level);
         Assert.Equal("0", game.Label("playerScoreLabel"));
         Assert.True(game.ec.GameIsOn);
 
-        game = CompleteTheGame();
+        game = Game.CompleteTheGame();
         game.ec.UIReplayFinishButton("FinishMenu");
         Host.Advance(1.5f);
         Assert.Equal(1, game.ec.level);
         Assert.False(game.Open("FinishMenu"));
         Assert.True(game.ec.GameIsOn);
 
-        game = CompleteTheGame();
+        game = Game.CompleteTheGame();
         game.ec.UIBacktoMainMenu("FinishMenu");
         Host.Advance(1.5f);
         Assert.True(game.Open("MainMenu"));
