@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
 
         public static float timeScale
         {
@@ -37,12 +36,11 @@ namespace UnityEngine
 
         internal static void Advance(float frame)
         {
-            unscaledTime += frame;
             deltaTime = frame * scale;
             time += deltaTime;
         }
 
-        internal static void Reset() { scale = 1; time = 0; deltaTime = 0; unscaledTime = 0; }
+        internal static void Reset() { scale = 1; time = 0; deltaTime = 0; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -212,11 +210,10 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5;
     }
 
+    // No sound is played here.
     public class AudioSource : Behaviour
     {
-        public int playCount { get; private set; }
-
-        public void Play() { playCount++; }
+        public void Play() { }
     }
 
     public static class AudioListener
