@@ -14,9 +14,17 @@ public class Game
     public readonly string prefs;
     public TringleScene scene;
 
-    public Game(string prefsFolder = null)
+    // The prefs folders of the last run are kept under one folder until the next run.
+    static readonly string root = Path.Combine(Path.GetTempPath(), "tringle-tests");
+
+    static Game()
     {
-        prefs = prefsFolder ?? Path.Combine(Path.GetTempPath(), "tringle-test-" + Guid.NewGuid().ToString("N"));
+        if (Directory.Exists(root)) Directory.Delete(root, true);
+    }
+
+    public Game()
+    {
+        prefs = Path.Combine(root, Guid.NewGuid().ToString("N"));
         Launch();
     }
 
