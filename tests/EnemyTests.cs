@@ -181,11 +181,7 @@ public class EnemyTests
     [Fact]
     public void TheBonusFreezesTheEnemiesForTheStopTimeAndScores()
     {
-        Game game = new Game();
-        PlayerPrefs.SetInt("level", 1);
-        PlayerPrefs.SetInt("BDRcurrentValue", 1);
-        game.Launch();
-        game.Play();
+        Game game = Game.AtLevel(1, false, ("BDRcurrentValue", 1));
         game.Move("right");
         game.Move("up");
         while (!game.Get("Bonus").activeSelf) Host.Frame();
@@ -205,12 +201,7 @@ public class EnemyTests
     [Fact]
     public void TheBonusColoursTheCubesItLandsOn()
     {
-        Game game = new Game();
-        PlayerPrefs.SetInt("level", 1);
-        PlayerPrefs.SetInt("BDRcurrentValue", 1);
-        PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
-        game.Launch();
-        game.Play();
+        Game game = Game.AtLevel(1, true, ("BDRcurrentValue", 1));
         game.Move("down");
         game.Move("left");
         Assert.Equal("26", game.Label("CubesLeftLabel"));
@@ -241,12 +232,7 @@ public class EnemyTests
     [Fact]
     public void AButtonPlatformTurnsThePyramidAndTheOtherPlatformRises()
     {
-        Game game = new Game();
-        PlayerPrefs.SetInt("level", 2);
-        PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
-        PlayerPrefs.SetInt("seekingtutorialcount", 1);
-        game.Launch();
-        game.Play();
+        Game game = Game.AtLevel(2, true, ("seekingtutorialcount", 1));
         Host.Advance(1);
         game.Move("right", 3);
         int score = int.Parse(game.Label("playerScoreLabel"));

@@ -36,28 +36,21 @@ public class Game
         Host.Advance(3);
     }
 
-    // The saved level, with the enemies held back (their delays follow enemyFreqMultiplier) or as the level has them.
-    public static Game AtLevel(int level, bool enemiesLate = true)
+    // The saved level, with the enemies held back (their delays follow enemyFreqMultiplier) or as the level has
+    // them, and other kept progress, played.
+    public static Game AtLevel(int level, bool enemiesLate = true, params (string key, int value)[] prefs)
     {
         Game game = new Game();
         PlayerPrefs.SetInt("level", level);
         if (enemiesLate) PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
+        foreach ((string key, int value) in prefs) PlayerPrefs.SetInt(key, value);
         game.Launch();
         game.Play();
         return game;
     }
 
     // Level 4: the seeking enemy comes at 2 s and catches the robot standing at the top; the simple ones are held back.
-    public static Game SeekingLevel(int maxLives)
-    {
-        Game game = new Game();
-        PlayerPrefs.SetInt("level", 4);
-        PlayerPrefs.SetInt("enemyFreqMultiplier", 100);
-        PlayerPrefs.SetInt("MaxLives", maxLives);
-        game.Launch();
-        game.Play();
-        return game;
-    }
+    public static Game SeekingLevel(int maxLives) { return AtLevel(4, true, ("MaxLives", maxLives)); }
 
     // Caught with the last life: the Game Over menu.
     public static Game AtGameOver()
