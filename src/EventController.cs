@@ -600,6 +600,7 @@ public class EventController : MonoBehaviour {
                 currentLevel = 1;
                 CurrentLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + currentLevel);
                 crystalls = (ObscuredInt)(crystalls + crysAdded);
+                crysAdded = 0;
                 UpdateCrys();
                 if (LifeAchieveCounter == 0) {
                     GooglePlayManager.instance.UnlockAchievementById("ACHIEVEMENT_ID_NO_LIFE_LOST");

@@ -60,10 +60,11 @@ public class Game
         return game;
     }
 
-    // Level 6 with one cube left to colour; it takes two landings at this difficulty.
+    // Level 6 with one cube left to colour and 30 crystals won; it takes two landings at this difficulty.
     public static Game CompleteTheGame()
     {
         Game game = AtLevel(6, false);
+        game.ec.crysAdded = 30;
         typeof(EventController).GetField("cubes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game.ec, (ObscuredInt)1);
         game.Move("down");
         game.Move("up");

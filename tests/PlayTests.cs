@@ -108,13 +108,23 @@ public class PlayTests
     {
         Game game = Game.CompleteTheGame();
         Assert.True(game.Open("FinishMenu"));
-        Assert.Equal("0", game.ec.FinishMenuCrysAddedLabel.text);
+        Assert.Equal("30", game.ec.FinishMenuCrysAddedLabel.text);
+        Assert.Equal(55, (int)game.ec.crystalls);
         Assert.Equal("x2", game.Label("MainMenuScore"));
         Assert.Equal("x2", game.Label("FinishScore"));
         Assert.Equal(2, PlayerPrefs.GetInt("scoreMultiplier"));
         Assert.Equal(1.025f, PlayerPrefs.GetFloat("enemyMultiplier"), 3);
         Assert.Equal(3, PlayerPrefs.GetInt("enemyFreqMultiplier"));
         Assert.Equal(0, Time.timeScale);
+
+        // The crystals won are credited once: a Game Over in the next round adds nothing more.
+        game.ec.UIFinishRestartButton();
+        Host.Advance(1.5f);
+        game.ec.DecreaseLife();
+        Host.Advance(0.1f);
+        Assert.True(game.Open("GameOverMenu"));
+        Assert.Equal("0", game.ec.RewardedVideoCrysLabel.text);
+        Assert.Equal(55, (int)game.ec.crystalls);
     }
 
     [Fact]

@@ -53,7 +53,7 @@ public class ServiceTests
         game.ec.UIShopMenuClose();
         game.Launch();
         Assert.Equal(6, game.ec.level);
-        Assert.Equal("5", game.Label("CrysMenuCrysLabel"));
+        Assert.Equal("35", game.Label("CrysMenuCrysLabel"));
         Assert.Equal(1, (int)game.ec.BDRcurrentValue);
         Assert.Equal("x2", game.Label("MainMenuScore"));
         Assert.Equal(score, PlayerPrefs.GetInt("maxScore"));
@@ -74,7 +74,7 @@ public class ServiceTests
         File.Copy(Path.Combine(game.prefs, "savedgames.json"), Path.Combine(other.prefs, "savedgames.json"));
         string printed = Game.Printed(() => other.Launch());
         Assert.Contains("GooglePlay: snapshot TringleSave loaded", printed);
-        Assert.Equal("5", other.Label("CrysMenuCrysLabel"));
+        Assert.Equal("35", other.Label("CrysMenuCrysLabel"));
         Assert.Equal(1, (int)other.ec.BDRcurrentValue);
         Assert.Equal(2, PlayerPrefs.GetInt("scoreMultiplier"));
         Assert.Equal("x2", other.Label("MainMenuScore"));
