@@ -1,5 +1,6 @@
 // Stand-in for Stan's Assets' GooglePlayManager: the device's Google accounts (one, from the
-// TRINGLE_ACCOUNT setting), and achievements and leaderboards, which print a line.
+// TRINGLE_ACCOUNT setting), and achievements and leaderboards, which print a line; unlocking and
+// submitting are done only when connected.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,14 +44,18 @@ public class GooglePlayManager
         if (ActionAvailableDeviceAccountsLoaded != null) ActionAvailableDeviceAccountsLoaded(deviceGoogleAccountList);
     }
 
+    static bool Connected { get { return GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED; } }
+
     public void UnlockAchievementById(string achievementId)
     {
-        Debug.Log("GooglePlay: achievement " + achievementId + " unlocked");
+        if (Connected) Debug.Log("GooglePlay: achievement " + achievementId + " unlocked");
+        else Debug.Log("GooglePlay: achievement " + achievementId + " not unlocked, not connected");
     }
 
     public void SubmitScoreById(string leaderboardId, long score)
     {
-        Debug.Log("GooglePlay: score " + score + " submitted to leaderboard " + leaderboardId);
+        if (Connected) Debug.Log("GooglePlay: score " + score + " submitted to leaderboard " + leaderboardId);
+        else Debug.Log("GooglePlay: score " + score + " not submitted, not connected");
     }
 
     public void ShowAchievementsUI() { Debug.Log("GooglePlay: achievements shown"); }

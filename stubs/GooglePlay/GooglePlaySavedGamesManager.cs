@@ -1,5 +1,6 @@
 // Stand-in for Stan's Assets' GooglePlaySavedGamesManager: saved-game snapshots kept in savedgames.json
-// in Application.persistentDataPath, beside the prefs, so that they last between launches.
+// in Application.persistentDataPath, beside the prefs, so that they last between launches; saved only
+// when connected.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,6 +86,10 @@ public class GooglePlaySavedGamesManager
     // Stores the snapshot, in place of one of the same name.
     public void CreateNewSnapshot(string name, string description, string data)
     {
+        if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED) {
+            Debug.Log("GooglePlay: snapshot " + name + " not saved, not connected");
+            return;
+        }
         GP_Snapshot snapshot = new GP_Snapshot();
         snapshot.meta = new GP_SnapshotMeta();
         snapshot.meta.Title = name;
