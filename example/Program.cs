@@ -76,19 +76,25 @@ public static class Program
         return false;
     }
 
-    // A button's onClick: the method of the scene's component, with its argument.
+    // A button's onClick: the method of the scene's component that a button calls, with its argument.
     static bool Click(string target, string argument)
     {
         string[] parts = target.Split('.');
-        Component component = parts.Length == 2 ? scene.Find(parts[0]) : null;
+        Component component = TringleScene.buttons.Contains(target) ? scene.Find(parts[0]) : null;
         MethodInfo method = component == null ? null : component.GetType().GetMethods()
             .FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1));
         if (method == null) {
             Console.WriteLine("No button " + target + (argument == null ? "" : " taking an argument"));
             return false;
         }
-        object[] args = argument == null ? null
-            : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+        object[] args;
+        try {
+            args = argument == null ? null
+                : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+        } catch (FormatException) {
+            Console.WriteLine("Bad argument " + argument + " for " + target);
+            return false;
+        }
         try {
             method.Invoke(component, args);
         } catch (TargetInvocationException e) {

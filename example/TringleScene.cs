@@ -16,10 +16,26 @@ public class TringleScene
         "MainMenu", "PauseMenu", "GameOverMenu", "ShopMenu", "GameMenu", "FinishMenu", "TutorialMenu",
         "RewardPopUpMenu", "RewardTutorialPopUpMenu", "BewareSeekingPopupMenu", "PopupMenuSeekingPart",
         "PopupMenuPlatformPart", "NotEnoughPopUpMenu", "MainPopUp", "PremiumStore", "PopUpTaskMenu",
-        "premShopMainMenuButton", "tutorialFinishButton", "GameInput", "BDRMaxLabel", "BSTMaxLabel",
+        "premShopMainMenuButton", "GameInput", "BDRMaxLabel", "BSTMaxLabel",
         "PSpeedMaxLabel", "MaxLivesMaxLabel", "DebugConsole", "TutorialWait", "TutorialPlay", "TutorialSkip",
         "righthand", "lefthand", "uphand", "downhand", "LevelLabelObject", "combotextobject",
         "ExtraCrysLabelObject", "CanvasCrysObject" };
+
+    // What the scene's buttons call from their onClick, as Component.Method; a tap reaches nothing else.
+    public static readonly HashSet<string> buttons = new HashSet<string> {
+        "EventController.UIMainMenuOn", "EventController.UIMainMenuOff", "EventController.UIPlayButton",
+        "EventController.UIShopMenuOpen", "EventController.UIShopMenuClose", "EventController.UIPauseCloseButton",
+        "EventController.UIGamemenuPauseButton", "EventController.UIFinishNextLevel", "EventController.UIFinishCurrentLevel",
+        "EventController.UIFinishRestartButton", "EventController.UIReplayFinishButton", "EventController.UIOpenPremiumStore",
+        "EventController.UIClosePremiumStore", "EventController.UIClosePopUp", "EventController.UIMainClosePopUp",
+        "EventController.UIPopUpTaskMenuPopUpOpen", "EventController.UIPopUpTaskMenuPopUpClose",
+        "EventController.UIPopUpBewareSeekingPopupClose", "EventController.UISkipTutorial", "EventController.UITutorialFinish",
+        "EventController.UIWatchForReplay", "EventController.UIRewardPopUpMenuClose", "EventController.UIRewardTutorialPopUpMenu",
+        "EventController.UIPayForReplay", "EventController.UIBacktoMainMenu", "EventController.BuyBDrate",
+        "EventController.BuyBST", "EventController.BuyPspeed", "EventController.BuyMaxLives", "EventController.SwitchMusic",
+        "EventController.SwitchSfx", "EventController.ShowStetial", "EventController.ShowAchievements",
+        "EventController.ShowLeaderboard", "EventController.ShareScreehshot", "EventController.OpenFacebook",
+        "EventController.RateApp", "PlayerScript.ButtonInput", "GameBillingManager.Purchase" };
 
     readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 
@@ -390,6 +406,7 @@ public class TringleScene
     // Labels and animated labels; the skill marks of the shop (places 1..10 are used).
     void BuildUI()
     {
+        Make("tutorialFinishButton", Plain("TutorialMenu").transform, false);
         GameObject crysMenu = Plain("CrysMenu");
         Add<CrysUIScript>(Make("CrysMenuIcon", crysMenu.transform));
         eCtrl.LevelLabel = Add<LevelLabelAnimationScript>(Plain("LevelLabelObject"));

@@ -191,6 +191,7 @@ public class PlayTests
         Assert.Equal(1, game.ec.level);
         Assert.Equal(1, PlayerPrefs.GetInt("level"));
         Assert.True(game.ec.GameIsOn);
+        Assert.False(game.Open("tutorialFinishButton"));
         Assert.Empty(Host.Errors);
     }
 }
