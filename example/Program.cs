@@ -87,16 +87,12 @@ public static class Program
             Console.WriteLine("No button " + target + (argument == null ? "" : " taking an argument"));
             return false;
         }
-        object[] args;
         try {
-            args = argument == null ? null
-                : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            method.Invoke(component, argument == null ? null
+                : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
         } catch (FormatException) {
             Console.WriteLine("Bad argument " + argument + " for " + target);
             return false;
-        }
-        try {
-            method.Invoke(component, args);
         } catch (TargetInvocationException e) {
             UnityEngine.Debug.LogException(e.InnerException);
         }
