@@ -76,11 +76,13 @@ public static class Program
         return false;
     }
 
-    // A button's onClick: the method of the scene's component that a button calls, with its argument.
+    // A button's onClick, while the button shows: the method of the scene's component that it calls, with its argument.
     static bool Click(string target, string argument)
     {
         string[] parts = target.Split('.');
-        Component component = TringleScene.buttons.Contains(target) ? scene.Find(parts[0]) : null;
+        string places;
+        Component component = TringleScene.buttons.TryGetValue(target, out places)
+            && places.Split(' ').Any(place => scene.Get(place).activeInHierarchy) ? scene.Find(parts[0]) : null;
         MethodInfo method = component == null ? null : component.GetType().GetMethods()
             .FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1));
         if (method == null) {
@@ -123,7 +125,7 @@ public static class Program
                 ec.Price1.text, ec.Price2.text, ec.Price3.text, ec.noadsbutton.activeSelf ? ec.PriceNoAds.text : "bought"));
         if (ec.GameOverMenu.activeSelf)
             screen.AppendLine(string.Format("Game over: crystals won {0}, replay costs {1}, video {2}{3}",
-                ec.RewardedVideoCrysLabel.text, ec.ReplayCostCrysLabel.text, ec.RewardedVideoButton.activeSelf ? "offered" : "not offered",
+                ec.RewardedVideoCrysLabel.text, ec.ReplayCostCrysLabel.text, ec.RewardedVideoButton.activeInHierarchy ? "offered" : "not offered",
                 ec.ContinueBlock.activeSelf ? ", continue offered" : ""));
         if (ec.FinishMenu.activeSelf) screen.AppendLine("Finish: crystals won " + ec.FinishMenuCrysAddedLabel.text);
         screen.AppendLine("Robot " + Place(scene.player.transform.position));

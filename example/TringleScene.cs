@@ -19,23 +19,41 @@ public class TringleScene
         "premShopMainMenuButton", "GameInput", "BDRMaxLabel", "BSTMaxLabel",
         "PSpeedMaxLabel", "MaxLivesMaxLabel", "DebugConsole", "TutorialWait", "TutorialPlay", "TutorialSkip",
         "righthand", "lefthand", "uphand", "downhand", "LevelLabelObject", "combotextobject",
-        "ExtraCrysLabelObject", "CanvasCrysObject" };
+        "ExtraCrysLabelObject", "CanvasCrysObject", "tutorialFinishButton" };
 
-    // What the scene's buttons call from their onClick, as Component.Method; a tap reaches nothing else.
-    public static readonly HashSet<string> buttons = new HashSet<string> {
-        "EventController.UIMainMenuOn", "EventController.UIMainMenuOff", "EventController.UIPlayButton",
-        "EventController.UIShopMenuOpen", "EventController.UIShopMenuClose", "EventController.UIPauseCloseButton",
-        "EventController.UIGamemenuPauseButton", "EventController.UIFinishNextLevel", "EventController.UIFinishCurrentLevel",
-        "EventController.UIFinishRestartButton", "EventController.UIReplayFinishButton", "EventController.UIOpenPremiumStore",
-        "EventController.UIClosePremiumStore", "EventController.UIClosePopUp", "EventController.UIMainClosePopUp",
-        "EventController.UIPopUpTaskMenuPopUpOpen", "EventController.UIPopUpTaskMenuPopUpClose",
-        "EventController.UIPopUpBewareSeekingPopupClose", "EventController.UISkipTutorial", "EventController.UITutorialFinish",
-        "EventController.UIWatchForReplay", "EventController.UIRewardPopUpMenuClose", "EventController.UIRewardTutorialPopUpMenu",
-        "EventController.UIPayForReplay", "EventController.UIBacktoMainMenu", "EventController.BuyBDrate",
-        "EventController.BuyBST", "EventController.BuyPspeed", "EventController.BuyMaxLives", "EventController.SwitchMusic",
-        "EventController.SwitchSfx", "EventController.ShowStetial", "EventController.ShowAchievements",
-        "EventController.ShowLeaderboard", "EventController.ShareScreehshot", "EventController.OpenFacebook",
-        "EventController.RateApp", "PlayerScript.ButtonInput", "GameBillingManager.Purchase" };
+    // The button objects that the game shows and hides, by the screen or block that holds them.
+    static readonly Dictionary<string, string[]> inside = new Dictionary<string, string[]> {
+        { "GameMenu", new[] { "PauseMenuButton", "GameInput" } },
+        { "GameOverMenu", new[] { "ContinueBlock" } },
+        { "ContinueBlock", new[] { "PayForReplayButton", "RewardedVideoButton", "LevelNameGOMenuContinueBlock" } },
+        { "ShopMenu", new[] { "BDRUpgradeButton", "BSTUpgradeButton", "PSpeedUpgradeButton", "MaxLivesUpgradeButton" } },
+        { "TutorialMenu", new[] { "tutorialFinishButton" } } };
+
+    // What the scene's buttons call from their onClick, as Component.Method, with the objects those buttons sit on;
+    // a tap reaches a button only while one of them shows, and reaches nothing else.
+    public static readonly Dictionary<string, string> buttons = new Dictionary<string, string> {
+        { "EventController.UIMainMenuOn", "MainMenu" }, { "EventController.UIMainMenuOff", "MainMenu" },
+        { "EventController.UIPlayButton", "MainMenu" }, { "EventController.UIShopMenuOpen", "MainMenu PauseMenu FinishMenu" },
+        { "EventController.UIShopMenuClose", "ShopMenu" }, { "EventController.UIPauseCloseButton", "PauseMenu" },
+        { "EventController.UIGamemenuPauseButton", "PauseMenuButton" }, { "EventController.UIFinishNextLevel", "FinishMenu" },
+        { "EventController.UIFinishCurrentLevel", "GameOverMenu" }, { "EventController.UIFinishRestartButton", "FinishMenu" },
+        { "EventController.UIReplayFinishButton", "PauseMenu FinishMenu" },
+        { "EventController.UIOpenPremiumStore", "MainMenu ShopMenu NotEnoughPopUpMenu MainPopUp" },
+        { "EventController.UIClosePremiumStore", "PremiumStore" }, { "EventController.UIClosePopUp", "NotEnoughPopUpMenu" },
+        { "EventController.UIMainClosePopUp", "MainPopUp" }, { "EventController.UIPopUpTaskMenuPopUpOpen", "PopUpTaskMenu" },
+        { "EventController.UIPopUpTaskMenuPopUpClose", "PopUpTaskMenu" },
+        { "EventController.UIPopUpBewareSeekingPopupClose", "BewareSeekingPopupMenu" }, { "EventController.UISkipTutorial", "TutorialMenu" },
+        { "EventController.UITutorialFinish", "tutorialFinishButton" }, { "EventController.UIWatchForReplay", "RewardedVideoButton" },
+        { "EventController.UIRewardPopUpMenuClose", "RewardPopUpMenu" },
+        { "EventController.UIRewardTutorialPopUpMenu", "RewardTutorialPopUpMenu" }, { "EventController.UIPayForReplay", "PayForReplayButton" },
+        { "EventController.UIBacktoMainMenu", "PauseMenu GameOverMenu FinishMenu" }, { "EventController.BuyBDrate", "BDRUpgradeButton" },
+        { "EventController.BuyBST", "BSTUpgradeButton" }, { "EventController.BuyPspeed", "PSpeedUpgradeButton" },
+        { "EventController.BuyMaxLives", "MaxLivesUpgradeButton" }, { "EventController.SwitchMusic", "MainMenu PauseMenu" },
+        { "EventController.SwitchSfx", "MainMenu PauseMenu" }, { "EventController.ShowStetial", "GameOverMenu" },
+        { "EventController.ShowAchievements", "MainMenu" }, { "EventController.ShowLeaderboard", "MainMenu" },
+        { "EventController.ShareScreehshot", "GameOverMenu FinishMenu" }, { "EventController.OpenFacebook", "MainMenu" },
+        { "EventController.RateApp", "MainMenu" }, { "PlayerScript.ButtonInput", "GameInput" },
+        { "GameBillingManager.Purchase", "PremiumStore" } };
 
     readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 
@@ -403,10 +421,11 @@ public class TringleScene
         return platform;
     }
 
-    // Labels and animated labels; the skill marks of the shop (places 1..10 are used).
+    // The buttons in their screens; labels and animated labels; the skill marks of the shop (places 1..10 are used).
     void BuildUI()
     {
-        Make("tutorialFinishButton", Plain("TutorialMenu").transform, false);
+        foreach (KeyValuePair<string, string[]> holder in inside)
+            foreach (string name in holder.Value) Plain(name).transform.SetParent(Plain(holder.Key).transform, false);
         GameObject crysMenu = Plain("CrysMenu");
         Add<CrysUIScript>(Make("CrysMenuIcon", crysMenu.transform));
         eCtrl.LevelLabel = Add<LevelLabelAnimationScript>(Plain("LevelLabelObject"));
