@@ -551,7 +551,9 @@ public class EventController : MonoBehaviour {
                 SubmitAchieves();
                 StopLevel();
                 ScoreAnalytics = playerScore;
-                maxScore = ScoreAnalytics;
+                if (ScoreAnalytics > maxScore) {
+                    maxScore = ScoreAnalytics;
+                }
                 checkMaxScore = ObscuredPrefs.GetInt("maxScore");
                 if (maxScore > checkMaxScore) {
                     ObscuredPrefs.SetInt("maxScore", maxScore);
@@ -2791,6 +2793,11 @@ public class EventController : MonoBehaviour {
             ObscuredPrefs.SetFloat("stopTime", stopTime);
             ObscuredPrefs.SetFloat("DelayBetweenBonusWaves", DelayBetweenBonusWaves);
             ObscuredPrefs.SetInt("NoAds", noads);
+            ObscuredPrefs.SetInt("BDRcurrentValue", BDRcurrentValue);
+            ObscuredPrefs.SetInt("BSTcurrentValue", BSTcurrentValue);
+            ObscuredPrefs.SetInt("PSpeedcurrentValue", PSpeedcurrentValue);
+            ObscuredPrefs.SetInt("MaxLivescurrentValue", MaxLivescurrentValue);
+            ObscuredPrefs.SetInt("maxScore", maxScore);
 
             localiz.UpdateMultiplierText();
 

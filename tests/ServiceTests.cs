@@ -64,6 +64,7 @@ public class ServiceTests
     public void ACloudSaveWithAHigherBestScoreIsLoadedAfterSignIn()
     {
         Game game = Game.CompleteTheGame();
+        int score = int.Parse(game.Label("playerScoreLabel"));
         game.ec.UIBacktoMainMenu("FinishMenu");
         game.ec.UIShopMenuOpen("MainMenu");
         game.ec.BuyBDrate();
@@ -77,12 +78,20 @@ public class ServiceTests
         Assert.Equal("35", other.Label("CrysMenuCrysLabel"));
         Assert.Equal(1, (int)other.ec.BDRcurrentValue);
         Assert.Equal(2, PlayerPrefs.GetInt("scoreMultiplier"));
+        Assert.Equal(1, PlayerPrefs.GetInt("BDRcurrentValue"));
+        Assert.Equal(score, PlayerPrefs.GetInt("maxScore"));
         Assert.Equal("x2", other.Label("MainMenuScore"));
 
         // On the first phone the cloud's best score is not higher: the local progress is saved back.
         printed = Game.Printed(() => game.Launch());
         Assert.Contains("GooglePlay: snapshot TringleSave saved", printed);
         Assert.Empty(Host.Errors);
+
+        // A level finished below the best score leaves the best score in the cloud save.
+        game = Game.AtLevel(1, true, ("maxScore", 100000));
+        game.ColourAllTops();
+        Application.Quit();
+        Assert.Contains("\\\"MaxScore\\\":100000,", File.ReadAllText(Path.Combine(game.prefs, "savedgames.json")));
     }
 
     [Fact]
