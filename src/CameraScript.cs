@@ -39,7 +39,7 @@ public class CameraScript : MonoBehaviour
             thiscam.orthographicSize = 9.5f;
             YplaceCam = 15.6f;
         }
-        else if (aspect > 55)
+        else
         {
             thiscam.orthographicSize = 10.5f;
             YplaceCam = 16.6f;

@@ -14,6 +14,16 @@ public class LaunchTests
         Assert.Equal("28", game.Label("CubesLeftLabel"));
         Assert.Equal(GPConnectionState.STATE_CONNECTED, GooglePlayConnection.State);
         Assert.Empty(Host.Errors);
+
+        // On a taller phone the camera flies in to the same place, its view as on the tallest one it knows.
+        Screen.height = 2340;
+        try {
+            game = new Game();
+            Assert.Equal(16.6f, game.ec.Camera.transform.position.y, 3);
+            Assert.Equal(10.5f, game.ec.Camera.thiscam.orthographicSize);
+        } finally {
+            Screen.height = 1920;
+        }
     }
 
     [Fact]

@@ -119,11 +119,11 @@ namespace UnityEngine
         public static void DecreaseLevel() { }
     }
 
-    // A phone held upright.
+    // A phone held upright; the host may set a taller one.
     public static class Screen
     {
         public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
+        public static int height { get; set; } = 1920;
     }
 
     // Kept in prefs.txt in Application.persistentDataPath, one "type key value" line each.
