@@ -812,7 +812,7 @@ public class EventController : MonoBehaviour {
             MATSDK.MATEvent matEvent = new MATSDK.MATEvent("level_first_time_completed_3");
             MATSDK.MATBinding.MeasureEvent(matEvent);
         } else if (currentLevel == 5) {
-            GooglePlayManager.instance.UnlockAchievementById("ACHIEVEMENT_ID_LEVEL_3");
+            GooglePlayManager.instance.UnlockAchievementById("ACHIEVEMENT_ID_LEVEL_5");
             MATSDK.MATEvent matEvent = new MATSDK.MATEvent("level_first_time_completed_5");
             MATSDK.MATBinding.MeasureEvent(matEvent);
         } else if (currentLevel == 6) {
@@ -913,8 +913,8 @@ public class EventController : MonoBehaviour {
         if (!continuation && lives < MaxLives) {
             lives = MaxLives;
             UpdateLives();
-            continuation = false;
         }
+        continuation = false;
         FlagForDying1 = false;
 
         yield return StartCoroutine(SetupLevel(lev, 0));
@@ -2574,6 +2574,7 @@ public class EventController : MonoBehaviour {
     /// Подключение к Google Play
     /// </summary>
     public void ConnectToGoogleFunctionAtStart() {
+        GooglePlayManager.ActionAvailableDeviceAccountsLoaded -= ActionAvailableDeviceAccountsLoaded;
         GooglePlayManager.ActionAvailableDeviceAccountsLoaded += ActionAvailableDeviceAccountsLoaded;
         GooglePlayManager.instance.RetrieveDeviceGoogleAccounts();
     }
@@ -2584,6 +2585,7 @@ public class EventController : MonoBehaviour {
     /// <param name="accounts"></param>
     private void ActionAvailableDeviceAccountsLoaded(List<string> accounts) {
         int accountIndex = 0;
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
         GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
         if (GooglePlayManager.instance.deviceGoogleAccountList.Count > 0 && GooglePlayManager.instance.deviceGoogleAccountList[0] != string.Empty) {
             GooglePlayConnection.instance.Connect(GooglePlayManager.instance.deviceGoogleAccountList[0]);
@@ -2838,7 +2840,7 @@ public class EventController : MonoBehaviour {
 
         stetialads++;
         stetialNextWindow = fromWhich;
-        if (stetialads % 3 == 0 && stetialads != 0 && noads == 0) {
+        if (stetialads % 3 == 0 && stetialads != 0 && noads == 0 && (stetialadsChanges ? showInterstitial : Appodeal.isLoaded(Appodeal.INTERSTITIAL))) {
             stetialAdsStarted = true;
             stetialAdsCounter = stetialAdsCounter + 1;
             if (!stetialadsChanges) {

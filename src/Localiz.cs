@@ -122,7 +122,9 @@ public class Localiz : MonoBehaviour {
 			TutorialText0 = "Добро пожаловать\r\nв Tringle";
 			TutorialText2 = "Используйте стрелки для управления роботом";
 			TutorialText1 = "Закрась все клетки для того чтобы пройти уровень";
+			TutorialText3 = "Теперь прыгни на платформу";
 			TutorialText6 = "Молодец!";
+			TutorialText7 = "Робот движется, пока ты не сменишь направление";
 			TutorialText4 = "Избегай столкновения с врагами";
 			TutorialText8 = "Платформы помогут тебе спастись от врагов";
 			TutorialText9 = "Теперь вы готовы,\r\n успехов!";

@@ -535,6 +535,12 @@ public class PlayerScript : MonoBehaviour
 		if (PlayerMoveSeq != null && PlayerMoveSeq.IsPlaying()){
 		PlayerMoveSeq.Kill();
 		}
+		SpecPlayerLeftSeq.Kill();
+		SpecPlayerRightSeq.Kill();
+		MovetoUpSeq.Kill();
+		isPlaying = false;
+		isPlayingOnPlatform = false;
+		eCtrl.playerOnLift = false;
 		transform.eulerAngles = new Vector3 (0f, 0f, 0f);
 		eCtrl.CollisionStopLevel();
 		transform.position = new Vector3(18f, 7f, 6f);

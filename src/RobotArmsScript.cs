@@ -57,6 +57,7 @@ public class RobotArmsScript : MonoBehaviour {
 
     void ResetPlayer()
     {
+        JumpingUP.Kill();
         transform.eulerAngles = new Vector3(270f, 180f, 0f);
     }
 

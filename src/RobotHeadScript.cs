@@ -59,6 +59,8 @@ public class RobotHeadScript : MonoBehaviour {
 
 	void ResetPlayer()
 	{
+		JumpingDown.Kill();
+		JumpingButton.Kill();
 		transform.eulerAngles = new Vector3(270f, 180f, 0f);
 	}
 

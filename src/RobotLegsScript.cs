@@ -63,6 +63,10 @@ public class RobotLegsScript : MonoBehaviour {
 
     void ResetPlayer()
     {
+        JumpingDownRight.Kill();
+        JumpingUPRight.Kill();
+        JumpingDownLeft.Kill();
+        JumpingUPLeft.Kill();
         transform.eulerAngles = new Vector3(270f, 180f, 0f);
     }
 
