@@ -92,7 +92,7 @@ public static class Program
         try {
             method.Invoke(component, argument == null ? null
                 : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
-        } catch (FormatException) {
+        } catch (Exception e) when (e is FormatException || e is OverflowException) {
             Console.WriteLine("Bad argument " + argument + " for " + target);
             return false;
         } catch (TargetInvocationException e) {
