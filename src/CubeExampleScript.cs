@@ -29,7 +29,7 @@ public class CubeExampleScript : MonoBehaviour
         int LevelWorld = target.world;
         bool DoubleSidedPiromid = target.DoubleSidedPiromid;
         int LevelPiromid = target.level;
-        levelDifficulty = (int)target.levelDifficulty;
+        levelDifficulty = target.levelDifficulty;
         rend = GetComponent<Renderer>();
         Change_color_Mat = target.Change_color;
         Change_color2_Mat = target.Change_color2;

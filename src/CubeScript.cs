@@ -34,7 +34,7 @@ public class CubeScript : MonoBehaviour
 
     public void initCube()
     {
-        levelDifficulty = (int)target.levelDifficulty;
+        levelDifficulty = target.levelDifficulty;
         rend = GetComponent<Renderer>();
         Change_color_Mat = target.Change_color;
         Change_color2_Mat = target.Change_color2;
@@ -63,7 +63,7 @@ public class CubeScript : MonoBehaviour
     public void initCubeold()
     {
         level = target.level;
-        levelDifficulty = (int)target.levelDifficulty;
+        levelDifficulty = target.levelDifficulty;
 
         Change_color = target.changecolor_color_array[level];
         Change_color2 = target.changecolor2_color_array[level];

@@ -487,7 +487,7 @@ public class EventController : MonoBehaviour {
         dateAndTimeVar = ObscuredPrefs.GetString("dateAndTimeVar", "-");
 
         if (enemyFreqMultiplier == defaultFreqEnemyMultiplier) {
-            enemyFreqMultiplier = (ObscuredInt)(enemyFreqMultiplier - (scoreMultiplier + 1));
+            enemyFreqMultiplier = enemyFreqMultiplier - (scoreMultiplier + 1);
         }
 
         if (enemyFreqMultiplier < 1) {
@@ -559,8 +559,8 @@ public class EventController : MonoBehaviour {
                     ObscuredPrefs.SetInt("maxScore", maxScore);
                 }
                 MaxLevel = currentLevel;
-                CurrentLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + currentLevel);
-                MaxLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + MaxLevel);
+                CurrentLevelForStats = scoreMultiplier * 10 + currentLevel;
+                MaxLevelForStats = scoreMultiplier * 10 + MaxLevel;
                 mLevel = MaxLevel;
                 ObscuredPrefs.SetInt("MaxLevel", MaxLevel);
                 ObscuredPrefs.SetInt("MaxLevelForStats", MaxLevelForStats);
@@ -576,16 +576,16 @@ public class EventController : MonoBehaviour {
                 PauseGame();
                 CollectStats(false);
                 AnalyticsEventGameOver("game_completed");
-                CurrentLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + currentLevel);
+                CurrentLevelForStats = scoreMultiplier * 10 + currentLevel;
                 Event3Params("game_completed", "level_current", CurrentLevelForStats.ToString());
                 Event3Params("game_completed", "score_current", ScoreAnalytics.ToString());
                 Event3Params("game_completed", "crystals_current", crysAdded.ToString());
                 scoreMultiplier++;
                 if (enemyMultiplier > 0.8f) {
-                    enemyMultiplier = (ObscuredFloat)(enemyMultiplier - 0.075f);
+                    enemyMultiplier = enemyMultiplier - 0.075f;
                 }
                 if (enemyFreqMultiplier > 1) {
-                    enemyFreqMultiplier = (ObscuredInt)(enemyFreqMultiplier - 1);
+                    enemyFreqMultiplier = enemyFreqMultiplier - 1;
                 }
                 ObscuredPrefs.SetInt("scoreMultiplier", scoreMultiplier);
                 ObscuredPrefs.SetInt("crysMultiplier", crysMultiplier);
@@ -600,8 +600,8 @@ public class EventController : MonoBehaviour {
                     FinishMenuCrysAddedLabel.text = "0";
                 }
                 currentLevel = 1;
-                CurrentLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + currentLevel);
-                crystalls = (ObscuredInt)(crystalls + crysAdded);
+                CurrentLevelForStats = scoreMultiplier * 10 + currentLevel;
+                crystalls = crystalls + crysAdded;
                 crysAdded = 0;
                 UpdateCrys();
                 if (LifeAchieveCounter == 0) {
@@ -648,7 +648,7 @@ public class EventController : MonoBehaviour {
         if (finalcolor) {
             CubesMinus();
         }
-        combo = (ObscuredInt)(combo + 1);
+        combo = combo + 1;
         if (combotextfalse) {
             combotextobject.SetActive(true);
             combotextfalse = false;
@@ -670,7 +670,7 @@ public class EventController : MonoBehaviour {
     }
 
     public void DecreaseScore() {
-        cubes = (ObscuredInt)(cubes + 1);
+        cubes = cubes + 1;
         CubesLeftLabel.text = cubes.ToString();
     }
 
@@ -1703,17 +1703,17 @@ public class EventController : MonoBehaviour {
     private void UpdatePrices() {
         //Player benefits cost calculation
         noads = ObscuredPrefs.GetInt("NoAds", 0);
-        BDRcost = (ObscuredInt)(BDRcurrentValue * 20 + 20);
+        BDRcost = BDRcurrentValue * 20 + 20;
         //Player safe guard
         if (BDRcost == 0) {
             BDRcost = 20;
         }
         BDRPriceText.text = BDRcost.ToString();
-        BSTcost = (ObscuredInt)(BSTcurrentValue * 30);
+        BSTcost = BSTcurrentValue * 30;
         BSTPriceText.text = BSTcost.ToString();
-        PSpeedcost = (ObscuredInt)(PSpeedcurrentValue * 40);
+        PSpeedcost = PSpeedcurrentValue * 40;
         PSpeedPriceText.text = PSpeedcost.ToString();
-        MaxLivescost = (ObscuredInt)(MaxLivescurrentValue * 50);
+        MaxLivescost = MaxLivescurrentValue * 50;
         MaxLivesPriceText.text = MaxLivescost.ToString();
 
         if (noads == 1) {
@@ -1752,7 +1752,7 @@ public class EventController : MonoBehaviour {
     /// </summary>
     public void BuyBDrate() {
         if (crystalls >= BDRcost) {
-            crystalls = (ObscuredInt)(crystalls - BDRcost);
+            crystalls = crystalls - BDRcost;
             DelayBetweenBonusWaves -= 1.0f;
             BDRcurrentValue++;
             skilLevel = BDRcurrentValue;
@@ -1762,7 +1762,7 @@ public class EventController : MonoBehaviour {
             ObscuredPrefs.SetInt("BDRcurrentValue", BDRcurrentValue);
             ObscuredPrefs.SetFloat("DelayBetweenBonusWaves", DelayBetweenBonusWaves);
             UpdateCrys();
-            BDRcost = (ObscuredInt)(BDRcurrentValue * 20 + 20);
+            BDRcost = BDRcurrentValue * 20 + 20;
             BDRPriceText.text = BDRcost.ToString();
             if (BDRcurrentValue == 10) {
                 BDRUpgradeButton.SetActive(false);
@@ -1777,7 +1777,7 @@ public class EventController : MonoBehaviour {
 
     public void BuyBST() {
         if (crystalls >= BSTcost) {
-            crystalls = (ObscuredInt)(crystalls - BSTcost);
+            crystalls = crystalls - BSTcost;
             stopTime += 1.0f;
             BSTcurrentValue++;
             skilLevel = BSTcurrentValue;
@@ -1787,7 +1787,7 @@ public class EventController : MonoBehaviour {
             ObscuredPrefs.SetInt("BSTcurrentValue", BSTcurrentValue);
             ObscuredPrefs.SetFloat("stopTime", stopTime);
             UpdateCrys();
-            BSTcost = (ObscuredInt)(BSTcurrentValue * 30);
+            BSTcost = BSTcurrentValue * 30;
             BSTPriceText.text = BSTcost.ToString();
             if (BSTcurrentValue == 10) {
                 BSTUpgradeButton.SetActive(false);
@@ -1802,7 +1802,7 @@ public class EventController : MonoBehaviour {
 
     public void BuyPspeed() {
         if (crystalls >= PSpeedcost) {
-            crystalls = (ObscuredInt)(crystalls - PSpeedcost);
+            crystalls = crystalls - PSpeedcost;
             PlayerStepFreq = PlayerStepFreq - 0.01f;
             PSpeedcurrentValue++;
             skilLevel = PSpeedcurrentValue;
@@ -1813,7 +1813,7 @@ public class EventController : MonoBehaviour {
             Playerscript.SetupPlayer();
             ObscuredPrefs.SetFloat("PlayerStepFreq", PlayerStepFreq);
             UpdateCrys();
-            PSpeedcost = (ObscuredInt)(PSpeedcurrentValue * 40);
+            PSpeedcost = PSpeedcurrentValue * 40;
             PSpeedPriceText.text = PSpeedcost.ToString();
             if (PSpeedcurrentValue == 10) {
                 PSpeedUpgradeButton.SetActive(false);
@@ -1828,7 +1828,7 @@ public class EventController : MonoBehaviour {
 
     public void BuyMaxLives() {
         if (crystalls >= MaxLivescost) {
-            crystalls = (ObscuredInt)(crystalls - MaxLivescost);
+            crystalls = crystalls - MaxLivescost;
             MaxLivescurrentValue++;
             skilLevel = MaxLivescurrentValue;
             skillName = "Max Lives";
@@ -1840,7 +1840,7 @@ public class EventController : MonoBehaviour {
             lives = MaxLives;
             UpdateCrys();
             UpdateLives();
-            MaxLivescost = (ObscuredInt)(MaxLivescurrentValue * 50);
+            MaxLivescost = MaxLivescurrentValue * 50;
             MaxLivesPriceText.text = MaxLivescost.ToString();
             if (MaxLivescurrentValue == 10) {
                 MaxLivesUpgradeButton.SetActive(false);
@@ -1926,12 +1926,12 @@ public class EventController : MonoBehaviour {
     /// выплата по нажатию кнопок в премиум-магазине
     /// </summary>
     public void BuyCrist(int amount) {
-        crystalls = (ObscuredInt)(crystalls + amount);
+        crystalls = crystalls + amount;
         UpdateCrys();
     }
 
     public void AddExtraLife() {
-        lives = (ObscuredInt)(lives + 1);
+        lives = lives + 1;
         UpdateLives();
     }
 
@@ -1939,7 +1939,7 @@ public class EventController : MonoBehaviour {
         playerScore += currentLevel * 50 * scoreMultiplier;
         UpdateScoreText();
         int crysPlus = level * 5;
-        crysAdded = (ObscuredInt)(crysAdded + crysPlus);
+        crysAdded = crysAdded + crysPlus;
         ExtraCrysText.text = "+ " + crysPlus;
         ExtraCrysLabelObject.SetActive(true);
         UpdateCrys();
@@ -1980,9 +1980,9 @@ public class EventController : MonoBehaviour {
             playerScore += level * scoreMultiplier;
 
         ObscuredPrefs.SetInt("PlayerScore", playerScore);
-        playerScoreLabel.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelGameOver.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelFinish.text = SpaceFormat(playerScore).ToString();
+        playerScoreLabel.text = SpaceFormat(playerScore);
+        playerScoreLabelGameOver.text = SpaceFormat(playerScore);
+        playerScoreLabelFinish.text = SpaceFormat(playerScore);
     }
     //простой вариант, который обновляет счет для бонусов
     /// <summary>
@@ -1993,13 +1993,13 @@ public class EventController : MonoBehaviour {
         CubesLeftLabel.text = cubes.ToString();
         playerScore += level * scoreMultiplier;
         ObscuredPrefs.SetInt("PlayerScore", playerScore);
-        playerScoreLabel.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelGameOver.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelFinish.text = SpaceFormat(playerScore).ToString();
+        playerScoreLabel.text = SpaceFormat(playerScore);
+        playerScoreLabelGameOver.text = SpaceFormat(playerScore);
+        playerScoreLabelFinish.text = SpaceFormat(playerScore);
     }
 
     private void CubesMinus() {
-        cubes = (ObscuredInt)(cubes - 1);
+        cubes = cubes - 1;
         
         if (level != 0) {
             if (cubes % 7 == 0 && cubes != 0) {
@@ -2031,9 +2031,9 @@ public class EventController : MonoBehaviour {
 
     public void UpdateScoreText() {
         ObscuredPrefs.SetInt("PlayerScore", playerScore);
-        playerScoreLabel.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelGameOver.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelFinish.text = SpaceFormat(playerScore).ToString();
+        playerScoreLabel.text = SpaceFormat(playerScore);
+        playerScoreLabelGameOver.text = SpaceFormat(playerScore);
+        playerScoreLabelFinish.text = SpaceFormat(playerScore);
     }
     //плюсуем очки за комбо
     /// <summary>
@@ -2041,11 +2041,11 @@ public class EventController : MonoBehaviour {
     /// </summary>
     public void UpdateScoreDuringCombo() {
         int comboScore = level * combo * scoreMultiplier;
-        playerScore = (ObscuredInt)(playerScore + (comboScore * comboScore) / 5);
+        playerScore = playerScore + (comboScore * comboScore) / 5;
         ObscuredPrefs.SetInt("PlayerScore", playerScore);
-        playerScoreLabel.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelGameOver.text = SpaceFormat(playerScore).ToString();
-        playerScoreLabelFinish.text = SpaceFormat(playerScore).ToString();
+        playerScoreLabel.text = SpaceFormat(playerScore);
+        playerScoreLabelGameOver.text = SpaceFormat(playerScore);
+        playerScoreLabelFinish.text = SpaceFormat(playerScore);
         if (combo == 10) {
             GooglePlayManager.instance.UnlockAchievementById("ACHIEVEMENT_ID_COMBO_10");
         } else if (combo == 20) {
@@ -2104,7 +2104,7 @@ public class EventController : MonoBehaviour {
         }
         PauseGame();
         FlagForDying = true;
-        crystalls = (ObscuredInt)(crystalls + crysAdded);
+        crystalls = crystalls + crysAdded;
         //turn gameOver On
         continuation = true;
 
@@ -2120,7 +2120,7 @@ public class EventController : MonoBehaviour {
             RewardedVideoCrysLabel.text = "0";
         }
 
-        CurrentLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + currentLevel);
+        CurrentLevelForStats = scoreMultiplier * 10 + currentLevel;
         AnalyticsEventGameOver("game_completed");
         Event3Params("game_completed", "level_current", CurrentLevelForStats.ToString());
         Event3Params("game_completed", "score_current", ScoreAnalytics.ToString());
@@ -2186,7 +2186,7 @@ public class EventController : MonoBehaviour {
         CrysMenu.SetActive(false);
         NewSetupLevelFunction(currentLevel);
 
-        CurrentLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + currentLevel);
+        CurrentLevelForStats = scoreMultiplier * 10 + currentLevel;
         ScoreAnalytics = playerScore;
         playerScore = playerScoreAtStart;
 
@@ -2215,7 +2215,7 @@ public class EventController : MonoBehaviour {
         if (currentLevel > MaxLevel) {
             MaxLevel = currentLevel;
             mLevel = MaxLevel;
-            MaxLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + MaxLevel);
+            MaxLevelForStats = scoreMultiplier * 10 + MaxLevel;
             ObscuredPrefs.SetInt("MaxLevelForStats", MaxLevelForStats);
             ObscuredPrefs.SetInt("MaxLevel", MaxLevel);
         }
@@ -2283,7 +2283,7 @@ public class EventController : MonoBehaviour {
         eventParameters["date_start"] = dateAndTimeVar;
         FB.AppEvents.LogEvent(eventName, null, eventParameters1);
         UnityEngine.Analytics.Analytics.CustomEvent(eventName, eventParameters);
-        Event3Params("purchase", "spend_crystals_upgrade", (skillName + "_" + skilLevel).ToString());
+        Event3Params("purchase", "spend_crystals_upgrade", skillName + "_" + skilLevel);
     }
 
     /// <summary>
@@ -2344,7 +2344,7 @@ public class EventController : MonoBehaviour {
         
         FB.AppEvents.LogEvent(eventName, null, eventParameters1);
         UnityEngine.Analytics.Analytics.CustomEvent(eventName, eventParameters);
-        Event3Params("purchase", "spend_crystals_upgrade", (skillName + "_" + skilLevel).ToString());
+        Event3Params("purchase", "spend_crystals_upgrade", skillName + "_" + skilLevel);
 
         Dictionary<string, object> purchaseParameters = new Dictionary<string, object>();
         purchaseParameters.Add("fb_content_id", sku);
@@ -2363,7 +2363,7 @@ public class EventController : MonoBehaviour {
     public void AnalyticsEventGameOver(string eventName) {
         revenue = GameBillingManager.revenue;
 
-        CurrentLevelForStats = (ObscuredInt)(scoreMultiplier * 10 + currentLevel);
+        CurrentLevelForStats = scoreMultiplier * 10 + currentLevel;
 
         Dictionary<string, object> eventParameters1 = new Dictionary<string, object>();
         eventParameters1["level_current"] = CurrentLevelForStats;
@@ -2471,7 +2471,7 @@ public class EventController : MonoBehaviour {
         FB.AppEvents.LogEvent("tutorial_completed", null, eventParameters);
         Event3Params("progress", "tutorial_completed", "1");
         ResumeGame();
-        crystalls = (ObscuredInt)(crystalls + 25);
+        crystalls = crystalls + 25;
         //Lives charged
         lives = MaxLives;
         UpdateLives();
@@ -2483,7 +2483,7 @@ public class EventController : MonoBehaviour {
     /// </summary>
     public void UIPayForReplay() {
         if (crystalls >= ReplayCost) {
-            crystalls = (ObscuredInt)(crystalls - ReplayCost);
+            crystalls = crystalls - ReplayCost;
             lives = 1;
             continuation = true;
             crysAdded = 0;
@@ -2771,7 +2771,7 @@ public class EventController : MonoBehaviour {
             }
             if (dict.ContainsKey("enemyMultiplier")) {
                 int enemyMul = Convert.ToInt32(dict["enemyMultiplier"]);   //значение сохранено умноженным на 100, обратная функция /100
-                enemyMultiplier = (ObscuredFloat)(enemyMul / 100.0f);
+                enemyMultiplier = enemyMul / 100.0f;
             }
             if (dict.ContainsKey("noAds")) {
                 noads = Convert.ToInt32(dict["noAds"]);
