@@ -354,7 +354,7 @@ public class EnemySimpleScript : MonoBehaviour
 		{
 				SimpleEnemyMUpSeq2 = DOTween.Sequence ();
 
-				SimpleEnemyMUpSeq2.Append (transform.DOLocalMove (new Vector3 (myPositionX, myPositionY, myPositionZ - 1.5f), 0.25f)).Insert (0.16f, transform.DOLocalMove (new Vector3 (myPositionX - -1, myPositionY, myPositionZ - 1), 0.25f)).Insert (0.01f, transform.DORotate (new Vector3 (270, 0, 0), 0.25f)).SetEase (Ease.OutQuad);
+				SimpleEnemyMUpSeq2.Append (transform.DOLocalMove (new Vector3 (myPositionX, myPositionY, myPositionZ - 1.5f), 0.25f)).Insert (0.16f, transform.DOLocalMove (new Vector3 (myPositionX + 1, myPositionY, myPositionZ - 1), 0.25f)).Insert (0.01f, transform.DORotate (new Vector3 (270, 0, 0), 0.25f)).SetEase (Ease.OutQuad);
 		}
 
 		void SetupMoveUpSequenceForType2 ()
@@ -368,14 +368,14 @@ public class EnemySimpleScript : MonoBehaviour
 		{
 				SimpleEnemyMUpSeq3 = DOTween.Sequence ();
 
-				SimpleEnemyMUpSeq3.Append (transform.DOLocalMove (new Vector3 (myPositionX, myPositionY, myPositionZ - 1.5f), 0.25f)).Insert (0.16f, transform.DOLocalMove (new Vector3 (myPositionX - 1, myPositionY, myPositionZ - -1), 0.25f)).Insert (0.01f, transform.DOLookAt (new Vector3 (myPositionX, myPositionY, myPositionZ), 0.20f, AxisConstraint.Y, Vector3.left)).SetEase (Ease.OutQuad);
+				SimpleEnemyMUpSeq3.Append (transform.DOLocalMove (new Vector3 (myPositionX, myPositionY, myPositionZ - 1.5f), 0.25f)).Insert (0.16f, transform.DOLocalMove (new Vector3 (myPositionX - 1, myPositionY, myPositionZ + 1), 0.25f)).Insert (0.01f, transform.DOLookAt (new Vector3 (myPositionX, myPositionY, myPositionZ), 0.20f, AxisConstraint.Y, Vector3.left)).SetEase (Ease.OutQuad);
 		}
 
 		void SetupMoveUpSequenceForType3 ()
 		{
 				SimpleEnemyMUpSeq3 = DOTween.Sequence ();
 
-				SimpleEnemyMUpSeq3.Append (transform.DOLocalMove (new Vector3 (myPositionX, myPositionY, myPositionZ - 1.5f), 0.25f)).Insert (0.16f, transform.DOLocalMove (new Vector3 (myPositionX, myPositionY - -1, myPositionZ - -1), 0.25f)).Insert (0.01f, transform.DOLookAt (new Vector3 (myPositionX, myPositionY, myPositionZ), 0.20f, AxisConstraint.Y, Vector3.up)).SetEase (Ease.OutQuad);
+				SimpleEnemyMUpSeq3.Append (transform.DOLocalMove (new Vector3 (myPositionX, myPositionY, myPositionZ - 1.5f), 0.25f)).Insert (0.16f, transform.DOLocalMove (new Vector3 (myPositionX, myPositionY + 1, myPositionZ + 1), 0.25f)).Insert (0.01f, transform.DOLookAt (new Vector3 (myPositionX, myPositionY, myPositionZ), 0.20f, AxisConstraint.Y, Vector3.up)).SetEase (Ease.OutQuad);
 		}
 
 		void SetupFallType1Sequence ()

@@ -2297,16 +2297,16 @@ public class EventController : MonoBehaviour {
 
         if (GameBillingManager.currencyCode == "RUB") {
             revenue = revenue / 62;
-            current_revenue = current_revenue / 62 * 0.699999988079071f;
+            current_revenue = current_revenue / 62 * 0.7f;
         } else if (GameBillingManager.currencyCode == "UAH") {
             revenue = revenue / 23;
-            current_revenue = current_revenue / 23 * 0.699999988079071f;
+            current_revenue = current_revenue / 23 * 0.7f;
         } else if (GameBillingManager.currencyCode == "KZT") {
             revenue = revenue / 281;
-            current_revenue = current_revenue / 281 * 0.699999988079071f;
+            current_revenue = current_revenue / 281 * 0.7f;
         } else if (GameBillingManager.currencyCode == "EUR") {
             revenue = revenue / 1.1f;
-            current_revenue = current_revenue / 1.1f * 0.699999988079071f;
+            current_revenue = current_revenue / 1.1f * 0.7f;
         }
 
         Dictionary<string, object> eventParameters1 = new Dictionary<string, object>();

@@ -97,24 +97,24 @@ public class LiftLeftPlatformScript : MonoBehaviour {
 
 	void SetupLiftUpLeftSequence()
 	{
-		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myPositionX, (myPositionY + 1.5f), myPositionZ), 0.5f))
-		.Append(transform.DOMove(new Vector3((19.75f), (8.5f), (7.75f)), upSpeed)).Append(transform.DOMove(new Vector3((18f), (6.7f), (6f)), 1.25f)).Append(transform.DOMove(new Vector3((18f), (6.7f), (7.5f)), 0.5f)).Append(transform.DOMove(new Vector3((18f), (25.5f), (7.5f)), 1f)).SetEase(Ease.Linear);
+		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myPositionX, myPositionY + 1.5f, myPositionZ), 0.5f))
+		.Append(transform.DOMove(new Vector3(19.75f, 8.5f, 7.75f), upSpeed)).Append(transform.DOMove(new Vector3(18f, 6.7f, 6f), 1.25f)).Append(transform.DOMove(new Vector3(18f, 6.7f, 7.5f), 0.5f)).Append(transform.DOMove(new Vector3(18f, 25.5f, 7.5f), 1f)).SetEase(Ease.Linear);
 	}
 
 	void SetupLiftUpRightSequence()
 	{
-		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myPositionX, (myPositionY + 1.5f), myPositionZ), 0.5f))
-		.Append(transform.DOMove(new Vector3((19.75f), (8.5f), (7.75f)), upSpeed)).Append(transform.DOMove(new Vector3((18f), (6.7f), (6f)), 1.25f)).Append(transform.DOMove(new Vector3((18f), (6.7f), (7.5f)), 0.5f)).Append(transform.DOMove(new Vector3((18f), (25.5f), (7.5f)), 1f)).SetEase(Ease.Linear);
+		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myPositionX, myPositionY + 1.5f, myPositionZ), 0.5f))
+		.Append(transform.DOMove(new Vector3(19.75f, 8.5f, 7.75f), upSpeed)).Append(transform.DOMove(new Vector3(18f, 6.7f, 6f), 1.25f)).Append(transform.DOMove(new Vector3(18f, 6.7f, 7.5f), 0.5f)).Append(transform.DOMove(new Vector3(18f, 25.5f, 7.5f), 1f)).SetEase(Ease.Linear);
 	}
 
 	void SetupLiftUponEnableLeftSequence()
 	{
-		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myStartPositionX, (myStartPositionY + 15f), myStartPositionZ), 2f)).SetEase(Ease.OutQuad);
+		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myStartPositionX, myStartPositionY + 15f, myStartPositionZ), 2f)).SetEase(Ease.OutQuad);
 	}
 
 	void SetupLiftUponEnableRightSequence()
 	{
-		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myStartPositionX, (myStartPositionY + 15f), myStartPositionZ), 2f)).SetEase(Ease.OutQuad);
+		LiftUpSeq = DOTween.Sequence().Append(transform.DOMove(new Vector3(myStartPositionX, myStartPositionY + 15f, myStartPositionZ), 2f)).SetEase(Ease.OutQuad);
 	}
 
 	IEnumerator MovingUpFromLeft(){
