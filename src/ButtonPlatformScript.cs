@@ -79,7 +79,6 @@ public class ButtonPlatformScript : MonoBehaviour
     void OnEnable()
     {
         rend = GetComponent<Renderer>();
-        int level = target.level;
         objectName = this.gameObject.name;
         Change_color_Mat = target.Change_color;
         Current_Mat = Change_color_Mat;

@@ -798,8 +798,7 @@ public class EventController : MonoBehaviour {
     /// Function to submit score to GPS - has to be connected
     /// </summary>
     private void SubmitScore() {
-        string achId = "LEADERBOARD_ID";
-        GooglePlayManager.instance.SubmitScoreById(achId, playerScore);
+        GooglePlayManager.instance.SubmitScoreById("LEADERBOARD_ID", playerScore);
     }
 
     private void SubmitAchieves() {
@@ -1727,8 +1726,7 @@ public class EventController : MonoBehaviour {
     /// чекер цены, если игроку хватает и нет, то высвечивается попап
     /// </summary>
     public void CheckMinPrice() {
-        int minPrice = 0;
-        minPrice = Mathf.Min(BDRcost, BSTcost, PSpeedcost, MaxLivescost);
+        int minPrice = Mathf.Min(BDRcost, BSTcost, PSpeedcost, MaxLivescost);
         if (crystalls > minPrice) {
             EnoughMoneyForNewItem.SetActive(true);
         } else {
@@ -2584,12 +2582,10 @@ public class EventController : MonoBehaviour {
     /// </summary>
     /// <param name="accounts"></param>
     private void ActionAvailableDeviceAccountsLoaded(List<string> accounts) {
-        int accountIndex = 0;
         GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
         GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
         if (GooglePlayManager.instance.deviceGoogleAccountList.Count > 0 && GooglePlayManager.instance.deviceGoogleAccountList[0] != string.Empty) {
             GooglePlayConnection.instance.Connect(GooglePlayManager.instance.deviceGoogleAccountList[0]);
-            accountIndex++;
         }
     }
     
@@ -2632,7 +2628,6 @@ public class EventController : MonoBehaviour {
         if (res.isSuccess) {
             foreach (GP_SnapshotMeta meta in GooglePlaySavedGamesManager.instance.AvailableGameSaves) {
                 if (GooglePlaySavedGamesManager.instance.AvailableGameSaves.Count > 0) {
-                    GP_SnapshotMeta gameData = GooglePlaySavedGamesManager.instance.AvailableGameSaves[0];
                     OnSpanshotLoadDialogComplete();
                 }
             }

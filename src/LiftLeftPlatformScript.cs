@@ -33,7 +33,6 @@ public class LiftLeftPlatformScript : MonoBehaviour {
 
     void OnEnable()
     {
-        int a = target.level;
         objectName = gameObject.name;
 
 
