@@ -46,7 +46,7 @@ public class CubeControllerScript : MonoBehaviour
     public GameObject ExampleCube;
 
     public delegate void RotateAction();
-    public static event RotateAction Rtte;
+    public static event RotateAction Rotate;
     private void OnEnable()
     {
         SpeedAmongSteps2 = SpeedAmongSteps * 0.8f;
@@ -56,24 +56,24 @@ public class CubeControllerScript : MonoBehaviour
         SpeedAmongSteps6 = SpeedAmongSteps * 0.3f;
     }
 
-    public void RotateLevelNd()
+    public void RotateLevelEndFunction()
     {
         StartCoroutine(RotateLevelEnd());
     }
-    public void RotateToDefaultFnction()
+    public void RotateToDefaultFunction()
     {
         StartCoroutine(RotateToDefault());
     }
-    public void RotateExampleCubeToDefaultFnction()
+    public void RotateExampleCubeToDefaultFunction()
     {
         ExampleCubeScript.DefaultPosition();
     }
 
     public void RotationEvent()
     {
-        if (Rtte != null)
+        if (Rotate != null)
         {
-            Rtte();
+            Rotate();
         }
     }
     IEnumerator RotateLevelEnd()

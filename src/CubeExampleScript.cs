@@ -22,7 +22,7 @@ public class CubeExampleScript : MonoBehaviour
     private void OnEnable()
     {
         initCube();
-        CubeControllerScript.Rtte += initCube;
+        CubeControllerScript.Rotate += initCube;
     }
     public void initCube()
     {
@@ -97,6 +97,6 @@ public class CubeExampleScript : MonoBehaviour
     }
     private void OnDisable()
     {
-        CubeControllerScript.Rtte -= initCube;
+        CubeControllerScript.Rotate -= initCube;
     }
 }

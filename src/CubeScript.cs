@@ -29,7 +29,7 @@ public class CubeScript : MonoBehaviour
 
     private void OnEnable()
     {
-        CubeControllerScript.Rtte += initCube;
+        CubeControllerScript.Rotate += initCube;
     }
 
     public void initCube()
@@ -230,6 +230,6 @@ public class CubeScript : MonoBehaviour
 
     private void OnDisable()
     {
-        CubeControllerScript.Rtte -= initCube;
+        CubeControllerScript.Rotate -= initCube;
     }
 }

@@ -729,7 +729,7 @@ public class EventController : MonoBehaviour {
         }
 
         //Оповестить о запуске начала уровня
-        CubeCtrl.RotateExampleCubeToDefaultFnction();
+        CubeCtrl.RotateExampleCubeToDefaultFunction();
 
         Playerscript.collid.enabled = true;
     }
@@ -790,7 +790,7 @@ public class EventController : MonoBehaviour {
         Playerscript.RestartLevel();
         ResetPlayerEvent();
         Playerscript.collid.enabled = false;
-        CubeCtrl.RotateToDefaultFnction();
+        CubeCtrl.RotateToDefaultFunction();
     }
 
     // Запрос статистики --------------------------------------------------------------------------------------------------------------------
@@ -1168,7 +1168,7 @@ public class EventController : MonoBehaviour {
         ObscuredPrefs.SetInt("Cubes", cubes);
 
         if (isOnEnable == 0) {
-            CubeCtrl.RotateLevelNd();
+            CubeCtrl.RotateLevelEndFunction();
         }
         CubeCtrl.RotationEvent();
         if (!gamePaused) {
