@@ -14,9 +14,9 @@ using ChartboostSDK;
 
 public class EventController : MonoBehaviour {
 
-    public delegate void RestPlayer();
+    public delegate void ResetPlayer();
     //Reset Player Event
-    public static event RestPlayer ResetP;
+    public static event ResetPlayer ResetP;
 
     private const string FACEBOOK_APP_ID = "YOUR_FACEBOOK_APP_ID";
     private const string FACEBOOK_URL = "http://www.facebook.com/dialog/feed";

@@ -9,7 +9,7 @@ public class RobotArmsScript : MonoBehaviour {
 	void OnEnable()
 	{
         objectName = this.gameObject.name;
-        EventController.ResetP += new EventController.RestPlayer(ResetPlayer);
+        EventController.ResetP += new EventController.ResetPlayer(ResetPlayer);
 
         if (objectName == "RightHand")
         {
@@ -63,7 +63,7 @@ public class RobotArmsScript : MonoBehaviour {
 
     void OnDisable()
 	{
-        EventController.ResetP -= new EventController.RestPlayer(ResetPlayer);
+        EventController.ResetP -= new EventController.ResetPlayer(ResetPlayer);
 
 
         if (objectName == "RightHand")

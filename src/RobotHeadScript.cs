@@ -8,7 +8,7 @@ public class RobotHeadScript : MonoBehaviour {
 
 	void OnEnable()
 	{
-        EventController.ResetP += new EventController.RestPlayer(ResetPlayer);
+        EventController.ResetP += new EventController.ResetPlayer(ResetPlayer);
         PlayerScript.MoveUp += new PlayerScript.MoveUpEvent (MovingUpHead);
 		PlayerScript.MoveD += new PlayerScript.MoveDownEvent(MovingDownHead);
         PlayerScript.MoveL += new PlayerScript.MoveLeftEvent (MovingUpHead);
@@ -66,7 +66,7 @@ public class RobotHeadScript : MonoBehaviour {
 
 	void OnDisable()
 	{
-        EventController.ResetP -= new EventController.RestPlayer(ResetPlayer);
+        EventController.ResetP -= new EventController.ResetPlayer(ResetPlayer);
 
         PlayerScript.MoveUp -= new PlayerScript.MoveUpEvent (MovingUpHead);
 		PlayerScript.MoveD -= new PlayerScript.MoveDownEvent(MovingDownHead);

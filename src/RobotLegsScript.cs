@@ -13,7 +13,7 @@ public class RobotLegsScript : MonoBehaviour {
     {
         objectName = this.gameObject.name;
 
-        EventController.ResetP += new EventController.RestPlayer(ResetPlayer);
+        EventController.ResetP += new EventController.ResetPlayer(ResetPlayer);
 
         if (objectName == "RightLeg")
         {
@@ -73,7 +73,7 @@ public class RobotLegsScript : MonoBehaviour {
 
     void OnDisable()
     {
-        EventController.ResetP -= new EventController.RestPlayer(ResetPlayer);
+        EventController.ResetP -= new EventController.ResetPlayer(ResetPlayer);
 
 
         if (objectName == "RightLeg")
