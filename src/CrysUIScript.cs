@@ -9,10 +9,10 @@ public class CrysUIScript : MonoBehaviour
 
     private void OnEnable()
     {
-        SetupCamSeqOnEnable();
+        StartRotation();
     }
 
-    public void SetupCamSeqOnEnable()
+    public void StartRotation()
     {
         StartCoroutine(SequenceCreateCycle());
     }
@@ -27,7 +27,7 @@ public class CrysUIScript : MonoBehaviour
 
        
         yield return CrysRotation.WaitForCompletion();
-        SetupCamSeqOnEnable();
+        StartRotation();
     }
     private void OnDisable()
     {

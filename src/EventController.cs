@@ -698,7 +698,7 @@ public class EventController : MonoBehaviour {
 
         if (currentLevel != 0){
             LevelLabelObject.SetActive(true);
-            LevelLabel.SetupCamSeqOnEnable();
+            LevelLabel.PlayAnimation();
             //Запуск всенаправленных противников
             StartCoroutine(LaunchSimpleEnemies());
             //Запуск платформ

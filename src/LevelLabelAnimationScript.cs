@@ -6,7 +6,7 @@ public class LevelLabelAnimationScript : MonoBehaviour {
 	Sequence LLSeq;
     Sequence ExtraCrysSeq;
 
-	public void SetupCamSeqOnEnable () {
+	public void PlayAnimation () {
 
         StartCoroutine(AnimInit());
     }
