@@ -9,20 +9,20 @@ public class RobotArmsScript : MonoBehaviour {
 	void OnEnable()
 	{
         objectName = this.gameObject.name;
-        EventController.ResetP += new EventController.ResetPlayer(ResetPlayer);
+        EventController.ResetP += ResetPlayer;
 
         if (objectName == "RightHand")
         {
-            PlayerScript.MoveUp += new PlayerScript.MoveUpEvent(MovingUpRightHand);
-            PlayerScript.MoveD += new PlayerScript.MoveDownEvent(MovingDownRightHand);
-            PlayerScript.MoveL += new PlayerScript.MoveLeftEvent(MovingUpRightHand);
-            PlayerScript.MoveR += new PlayerScript.MoveRightEvent(MovingDownRightHand);
+            PlayerScript.MoveUp += MovingUpRightHand;
+            PlayerScript.MoveD += MovingDownRightHand;
+            PlayerScript.MoveL += MovingUpRightHand;
+            PlayerScript.MoveR += MovingDownRightHand;
         }else if(objectName == "LeftHand")
         {
-            PlayerScript.MoveUp += new PlayerScript.MoveUpEvent(MovingUpLeftHand);
-            PlayerScript.MoveD += new PlayerScript.MoveDownEvent(MovingDownLeftHand);
-            PlayerScript.MoveL += new PlayerScript.MoveLeftEvent(MovingUpLeftHand);
-            PlayerScript.MoveR += new PlayerScript.MoveRightEvent(MovingDownLeftHand);
+            PlayerScript.MoveUp += MovingUpLeftHand;
+            PlayerScript.MoveD += MovingDownLeftHand;
+            PlayerScript.MoveL += MovingUpLeftHand;
+            PlayerScript.MoveR += MovingDownLeftHand;
         }
 
 	}
@@ -63,22 +63,22 @@ public class RobotArmsScript : MonoBehaviour {
 
     void OnDisable()
 	{
-        EventController.ResetP -= new EventController.ResetPlayer(ResetPlayer);
+        EventController.ResetP -= ResetPlayer;
 
 
         if (objectName == "RightHand")
         {
-            PlayerScript.MoveUp -= new PlayerScript.MoveUpEvent(MovingUpRightHand);
-            PlayerScript.MoveD -= new PlayerScript.MoveDownEvent(MovingDownRightHand);
-            PlayerScript.MoveL -= new PlayerScript.MoveLeftEvent(MovingUpRightHand);
-            PlayerScript.MoveR -= new PlayerScript.MoveRightEvent(MovingDownRightHand);
+            PlayerScript.MoveUp -= MovingUpRightHand;
+            PlayerScript.MoveD -= MovingDownRightHand;
+            PlayerScript.MoveL -= MovingUpRightHand;
+            PlayerScript.MoveR -= MovingDownRightHand;
         }
         else if (objectName == "LeftHand")
         {
-            PlayerScript.MoveUp -= new PlayerScript.MoveUpEvent(MovingUpLeftHand);
-            PlayerScript.MoveD -= new PlayerScript.MoveDownEvent(MovingDownLeftHand);
-            PlayerScript.MoveL -= new PlayerScript.MoveLeftEvent(MovingUpLeftHand);
-            PlayerScript.MoveR -= new PlayerScript.MoveRightEvent(MovingDownLeftHand);
+            PlayerScript.MoveUp -= MovingUpLeftHand;
+            PlayerScript.MoveD -= MovingDownLeftHand;
+            PlayerScript.MoveL -= MovingUpLeftHand;
+            PlayerScript.MoveR -= MovingDownLeftHand;
         }
     }
 

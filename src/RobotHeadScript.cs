@@ -8,15 +8,15 @@ public class RobotHeadScript : MonoBehaviour {
 
 	void OnEnable()
 	{
-        EventController.ResetP += new EventController.ResetPlayer(ResetPlayer);
-        PlayerScript.MoveUp += new PlayerScript.MoveUpEvent (MovingUpHead);
-		PlayerScript.MoveD += new PlayerScript.MoveDownEvent(MovingDownHead);
-        PlayerScript.MoveL += new PlayerScript.MoveLeftEvent (MovingUpHead);
-		PlayerScript.MoveR += new PlayerScript.MoveRightEvent(MovingDownHead);
+        EventController.ResetP += ResetPlayer;
+        PlayerScript.MoveUp += MovingUpHead;
+		PlayerScript.MoveD += MovingDownHead;
+        PlayerScript.MoveL += MovingUpHead;
+		PlayerScript.MoveR += MovingDownHead;
 
-		PlayerScript.jumpR += new PlayerScript.JumpOnRightPlatform(jumpRHead);
-		PlayerScript.jumpL += new PlayerScript.JumpOnLeftPlatform(jumpLHead);
-		PlayerScript.jumpButton += new PlayerScript.JumpOnButtonPlatform(jumpButtonHead);
+		PlayerScript.jumpR += jumpRHead;
+		PlayerScript.jumpL += jumpLHead;
+		PlayerScript.jumpButton += jumpButtonHead;
 	}
 
 	void MovingUpHead()
@@ -66,16 +66,16 @@ public class RobotHeadScript : MonoBehaviour {
 
 	void OnDisable()
 	{
-        EventController.ResetP -= new EventController.ResetPlayer(ResetPlayer);
+        EventController.ResetP -= ResetPlayer;
 
-        PlayerScript.MoveUp -= new PlayerScript.MoveUpEvent (MovingUpHead);
-		PlayerScript.MoveD -= new PlayerScript.MoveDownEvent(MovingDownHead);
-		PlayerScript.MoveL -= new PlayerScript.MoveLeftEvent(MovingUpHead);
-		PlayerScript.MoveR -= new PlayerScript.MoveRightEvent(MovingDownHead);
+        PlayerScript.MoveUp -= MovingUpHead;
+		PlayerScript.MoveD -= MovingDownHead;
+		PlayerScript.MoveL -= MovingUpHead;
+		PlayerScript.MoveR -= MovingDownHead;
 
-		PlayerScript.jumpR -= new PlayerScript.JumpOnRightPlatform(jumpRHead);
-		PlayerScript.jumpL -= new PlayerScript.JumpOnLeftPlatform(jumpLHead);
-		PlayerScript.jumpButton -= new PlayerScript.JumpOnButtonPlatform(jumpButtonHead);
+		PlayerScript.jumpR -= jumpRHead;
+		PlayerScript.jumpL -= jumpLHead;
+		PlayerScript.jumpButton -= jumpButtonHead;
 	}
 
 }

@@ -13,22 +13,22 @@ public class RobotLegsScript : MonoBehaviour {
     {
         objectName = this.gameObject.name;
 
-        EventController.ResetP += new EventController.ResetPlayer(ResetPlayer);
+        EventController.ResetP += ResetPlayer;
 
         if (objectName == "RightLeg")
         {
-            PlayerScript.MoveUp += new PlayerScript.MoveUpEvent(MovingUpRightLeg);
-            PlayerScript.MoveD += new PlayerScript.MoveDownEvent(MovingDownRightLeg);
-            PlayerScript.MoveL += new PlayerScript.MoveLeftEvent(MovingUpRightLeg);
-            PlayerScript.MoveR += new PlayerScript.MoveRightEvent(MovingDownRightLeg);
+            PlayerScript.MoveUp += MovingUpRightLeg;
+            PlayerScript.MoveD += MovingDownRightLeg;
+            PlayerScript.MoveL += MovingUpRightLeg;
+            PlayerScript.MoveR += MovingDownRightLeg;
         }
         else if(objectName == "LeftLeg")
         {
 
-            PlayerScript.MoveUp += new PlayerScript.MoveUpEvent(MovingUpLeftLeg);
-            PlayerScript.MoveD += new PlayerScript.MoveDownEvent(MovingDownLeftLeg);
-            PlayerScript.MoveL += new PlayerScript.MoveLeftEvent(MovingUpLeftLeg);
-            PlayerScript.MoveR += new PlayerScript.MoveRightEvent(MovingDownLeftLeg);
+            PlayerScript.MoveUp += MovingUpLeftLeg;
+            PlayerScript.MoveD += MovingDownLeftLeg;
+            PlayerScript.MoveL += MovingUpLeftLeg;
+            PlayerScript.MoveR += MovingDownLeftLeg;
         }
     }
 
@@ -73,22 +73,22 @@ public class RobotLegsScript : MonoBehaviour {
 
     void OnDisable()
     {
-        EventController.ResetP -= new EventController.ResetPlayer(ResetPlayer);
+        EventController.ResetP -= ResetPlayer;
 
 
         if (objectName == "RightLeg")
         {
-            PlayerScript.MoveUp -= new PlayerScript.MoveUpEvent(MovingUpRightLeg);
-            PlayerScript.MoveD -= new PlayerScript.MoveDownEvent(MovingDownRightLeg);
-            PlayerScript.MoveL -= new PlayerScript.MoveLeftEvent(MovingUpRightLeg);
-            PlayerScript.MoveR -= new PlayerScript.MoveRightEvent(MovingDownRightLeg);
+            PlayerScript.MoveUp -= MovingUpRightLeg;
+            PlayerScript.MoveD -= MovingDownRightLeg;
+            PlayerScript.MoveL -= MovingUpRightLeg;
+            PlayerScript.MoveR -= MovingDownRightLeg;
         }
         else if (objectName == "LeftLeg")
         {
-            PlayerScript.MoveUp -= new PlayerScript.MoveUpEvent(MovingUpLeftLeg);
-            PlayerScript.MoveD -= new PlayerScript.MoveDownEvent(MovingDownLeftLeg);
-            PlayerScript.MoveL -= new PlayerScript.MoveLeftEvent(MovingUpLeftLeg);
-            PlayerScript.MoveR -= new PlayerScript.MoveRightEvent(MovingDownLeftLeg);
+            PlayerScript.MoveUp -= MovingUpLeftLeg;
+            PlayerScript.MoveD -= MovingDownLeftLeg;
+            PlayerScript.MoveL -= MovingUpLeftLeg;
+            PlayerScript.MoveR -= MovingDownLeftLeg;
         }
     }
 
